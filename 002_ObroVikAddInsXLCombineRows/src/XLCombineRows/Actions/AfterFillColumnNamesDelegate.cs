@@ -1,0 +1,11 @@
+using System;
+using ObroVik.XL;
+using ObroVik.MSO;
+
+namespace XLCombineRows.Actions
+{
+    /// <summary>
+    /// Callback raised after column names are filled; both arguments come from the raiser.
+    /// </summary>
+    public delegate void AfterFillColumnNamesDelegate(Object Obj, Boolean AOnlyRefreshText);
+}
