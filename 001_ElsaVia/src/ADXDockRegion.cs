@@ -34,9 +34,9 @@ namespace ElsaVia
         /// </summary>
         public Rectangle DockArea { get; protected set; }
         /// <summary>
-        /// Parent ADXMonitorRegion
+        /// Parent OBDELIXMonitorRegion
         /// </summary>
-        internal ADXMonitorRegion Parent { get; private set; }
+        internal OBDELIXMonitorRegion Parent { get; private set; }
         /// <summary>
         /// Corresponding FloatingDock
         /// </summary>
@@ -74,7 +74,7 @@ namespace ElsaVia
             }
         }        
 
-        internal ADXDockRegion(ADXMonitorRegion parent)
+        internal ADXDockRegion(OBDELIXMonitorRegion parent)
         {
             this.Parent = parent;
             // Default cap for the base class. The top and bottom subclasses replace it with a
@@ -208,7 +208,7 @@ namespace ElsaVia
     /// </summary>
     public class ADXDockLeftRegion : ADXDockRegion
     {       
-        internal ADXDockLeftRegion(ADXMonitorRegion parent)
+        internal ADXDockLeftRegion(OBDELIXMonitorRegion parent)
             : base(parent) 
         {       
             Dock = FloatingDock.Left;
@@ -286,7 +286,7 @@ namespace ElsaVia
     /// </summary>
     public class ADXDockTopRegion : ADXDockRegion
     {
-        internal ADXDockTopRegion(ADXMonitorRegion parent)
+        internal ADXDockTopRegion(OBDELIXMonitorRegion parent)
             : base(parent)
         {
             Dock = FloatingDock.Top;
@@ -362,7 +362,7 @@ namespace ElsaVia
     /// </summary>
     public class ADXDockRightRegion : ADXDockRegion
     {
-        internal ADXDockRightRegion(ADXMonitorRegion parent)
+        internal ADXDockRightRegion(OBDELIXMonitorRegion parent)
             : base(parent)
         {
             Dock = FloatingDock.Right;
@@ -443,7 +443,7 @@ namespace ElsaVia
     /// </summary>
     public class ADXDockBottomRegion : ADXDockRegion
     {
-        internal ADXDockBottomRegion(ADXMonitorRegion parent)
+        internal ADXDockBottomRegion(OBDELIXMonitorRegion parent)
             : base(parent)
         {
             Dock = FloatingDock.Bottom;

@@ -60,7 +60,8 @@ namespace ElsaVia
     public enum SelectionMode
     {       
         Directly = 0,
-        WizardActivate  
+        WizardActivate,
+        Address
 
     }
 }

@@ -17,8 +17,8 @@ namespace ElsaVia
         bool hasShadow = true;
         bool flat = true;
         bool alwaysActive = true;
-        OBDELIXDockRegion dockRegion;
-        OBDELIXDockRegion expectedRegion;
+        ADXDockRegion dockRegion;
+        ADXDockRegion expectedRegion;
         bool isDocked;
         bool isMovingFromDock;
         bool isMouseResize;
@@ -129,6 +129,12 @@ namespace ElsaVia
         }
 
         [Browsable(false)]
+        public int DPI { get; private set; }
+
+        [Browsable(false)]
+        public float DPIFactor { get; private set; }
+
+        [Browsable(false)]
         public SelectionManager SelectionManager
         {
             get { return selectionManager; }
@@ -150,6 +156,8 @@ namespace ElsaVia
             this.MaximizeBox = false;
             this.TopMost = false;
             this.Load += OnFormLoad;
+            this.DPI = (int)Utils.DPI;
+            this.DPIFactor = this.DPI / 96f;
 
             selectionManager = new SelectionManager(this);
         }
@@ -278,6 +286,19 @@ namespace ElsaVia
             return ret;
         }
 
+        public DialogResult ShowDialogEx(IntPtr owner, bool xlRangeSupport)
+        {
+            return this.ShowDialog(new WindowWrapper(owner), xlRangeSupport);
+        }
+
+        protected virtual void OnBeforeDPIChanged()
+        {
+        }
+
+        protected virtual void OnDPIChanged(int dpi, float dpiFactor)
+        {
+        }
+
         internal bool CheckHitTest(WinAPI.HitTestValues hitTest)
         {
             return (dockRegion != null &&
@@ -321,7 +342,7 @@ namespace ElsaVia
                 {
                     case (int)WinAPI.WinMsgs.WM_LBUTTONUP:
                         {
-                            OBDELIXDockRegion.HighLightedRegion = null;
+                            ADXDockRegion.HighLightedRegion = null;
                             if (isMouseResize)
                             {
                                 UpdateUserArea(false);
@@ -578,7 +599,7 @@ namespace ElsaVia
             }
             else
             {
-                OBDELIXDockRegion.HighLightedRegion = null;
+                ADXDockRegion.HighLightedRegion = null;
             }
         }
 
@@ -613,6 +634,20 @@ namespace ElsaVia
                 {
                     this.UpdateUserArea(false);
                 }
+                m.Result = IntPtr.Zero;
+                return;
+            }
+
+            if (m.Msg == (int)WinAPI.WinMsgs.WM_DPICHANGED)
+            {
+                // The new DPI is in the low word of wParam; lParam points to the suggested window
+                // rectangle.
+                this.OnBeforeDPIChanged();
+                this.DPI = m.WParam.ToInt32() & 0xFFFF;
+                this.DPIFactor = this.DPI / 96f;
+                Rectangle rect = ((WinAPI.RECT)Marshal.PtrToStructure(m.LParam, typeof(WinAPI.RECT))).ToRectangle();
+                this.SetBounds(rect.X, rect.Y, rect.Width, rect.Height);
+                this.OnDPIChanged(this.DPI, this.DPIFactor);
                 m.Result = IntPtr.Zero;
                 return;
             }

@@ -82,6 +82,14 @@ namespace ElsaVia
 					OnPostCommand((int)m.WParam, m.LParam);
 			}
 		}
+		public void PostCallback(AsyncHandler callback)
+		{
+			PostCallback(string.Empty, callback, null, 0);
+		}
+		public void PostCallback(AsyncHandler callback, object param)
+		{
+			PostCallback(string.Empty, callback, param, 0);
+		}
 		public void PostCallback(AsyncHandler callback, object param, int delay)
 		{
 			PostCallback(string.Empty, callback, param, delay);
@@ -165,7 +173,7 @@ namespace ElsaVia
 		#region ProcessMessage
 		internal void ProcessMessage(ref Message m, ref bool handled)
 		{
-			if (m.Msg == WinAPI.Messages.WM_NCPAINT)
+			if (m.Msg == (int)WinAPI.Messages.WM_NCPAINT)
 			{
 				// A wParam of zero is left to default handling; the custom frame is drawn only for
 				// a nonzero wParam.
@@ -176,7 +184,7 @@ namespace ElsaVia
 					handled = true;
 				}
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCACTIVATE)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCACTIVATE)
 			{
 				OnPaint(IntPtr.Zero);
 
@@ -185,34 +193,34 @@ namespace ElsaVia
 				m.Result = (System.IntPtr)0x0001;
 				handled = true;
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCCALCSIZE)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCCALCSIZE)
 			{
 				if (m.WParam != IntPtr.Zero)
 				{
 					OnCalcSize(ref m);
 				}
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCHITTEST)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCHITTEST)
 			{
 				OnHitTest(ref m, ref handled);
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCMOUSEMOVE)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCMOUSEMOVE)
 			{
 				OnNcMouseMove(ref m);
 			}
-			else if (m.Msg == WinAPI.Messages.WM_SETCURSOR)
+			else if (m.Msg == (int)WinAPI.Messages.WM_SETCURSOR)
 			{
 				OnSetCursor(ref m);
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCLBUTTONDOWN)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCLBUTTONDOWN)
 			{
 				OnMouseDown(ref m, ref handled);
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCMOUSELEAVE)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCMOUSELEAVE)
 			{
 				OnMouseLeave(ref m);
 			}
-			else if (m.Msg == WinAPI.Messages.WM_NCLBUTTONUP)
+			else if (m.Msg == (int)WinAPI.Messages.WM_NCLBUTTONUP)
 			{
 				OnMouseUp(ref m);
 			}

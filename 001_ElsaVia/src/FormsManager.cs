@@ -145,6 +145,15 @@ using System.Linq;
             }
             return instance;
         }
+        // Disposes the instance; the next GetInstance creates a new one
+        public static void DisposeStatic()
+        {
+            if (instance != null)
+            {
+                instance.Dispose();
+                instance = null;
+            }
+        }
         // Destructs the object
         protected override void Dispose(bool disposing)
         {
@@ -228,15 +237,15 @@ using System.Linq;
             FormsManager.GetInstance().Painter.Initialize(officeVersion, officeTheme);
         }
         // XL Regions
-        internal OBDELIXDockRegion GetTargetRegion(Point pt)
+        internal ADXDockRegion GetTargetRegion(Point pt)
         {
             return this.Regions.GetTargetRegion(pt);
         }
-        internal OBDELIXDockRegion GetRegion(FloatingDock dock, IntPtr hwnd)
+        internal ADXDockRegion GetRegion(FloatingDock dock, IntPtr hwnd)
         {
             return this.Regions.GetRegion(dock, hwnd);
         }
-        internal OBDELIXDockRegion GetRegion(FloatingDock dock, Rectangle position)
+        internal ADXDockRegion GetRegion(FloatingDock dock, Rectangle position)
         {
             return this.Regions.GetRegion(dock, position);
         }
@@ -364,7 +373,7 @@ using System.Linq;
                         form.HasShadow = !WinAPI.CheckStyle(hostHandle, WinAPI.WindowStyles.WS_MAXIMIZE);
             }
         }
-        internal void UpdateHostPosition(OBDELIXDockRegion dockRegion, bool async)
+        internal void UpdateHostPosition(ADXDockRegion dockRegion, bool async)
         {
             Monitor monitor = null;
             if ((dockRegion != null) && (dockRegion.Parent != null))

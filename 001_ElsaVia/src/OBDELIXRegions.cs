@@ -23,9 +23,9 @@ namespace ElsaVia
         /// <summary>
         /// Returns the first hot region under the point, searching monitors in list order.
         /// </summary>
-        public OBDELIXDockRegion GetTargetRegion(Point pt)
+        public ADXDockRegion GetTargetRegion(Point pt)
         {
-            OBDELIXDockRegion target = null;
+            ADXDockRegion target = null;
 
             foreach (OBDELIXMonitorRegion monitor in this)
             {
@@ -58,9 +58,9 @@ namespace ElsaVia
             return noregions;
         }
 
-        public OBDELIXDockRegion GetRegion(FloatingDock dock, IntPtr windowHandle)
+        public ADXDockRegion GetRegion(FloatingDock dock, IntPtr windowHandle)
         {
-            OBDELIXDockRegion region = null;
+            ADXDockRegion region = null;
 
             Monitor monitor = Monitor.GetMonitor(windowHandle);
             if (monitor != null)
@@ -78,9 +78,9 @@ namespace ElsaVia
             return region;
         }
 
-        public OBDELIXDockRegion GetRegion(FloatingDock dock, Rectangle position)
+        public ADXDockRegion GetRegion(FloatingDock dock, Rectangle position)
         {
-            OBDELIXDockRegion region = null;
+            ADXDockRegion region = null;
 
             Monitor monitor = Monitor.GetMonitor(position);
             if (monitor != null)
@@ -141,7 +141,7 @@ namespace ElsaVia
     /// <summary>
     /// The four edge regions of one monitor, with the bounds captured when it was built.
     /// </summary>
-    class OBDELIXMonitorRegion : List<OBDELIXDockRegion>
+    class OBDELIXMonitorRegion : List<ADXDockRegion>
     {
         internal Rectangle FullArea { get; private set; }
         internal Rectangle WorkArea { get; private set; }
@@ -156,18 +156,18 @@ namespace ElsaVia
             this.FrameSize = new Size(WinAPI.GetSystemMetrics(WinAPI.SystemMetric.SM_CXSIZEFRAME),
                                          WinAPI.GetSystemMetrics(WinAPI.SystemMetric.SM_CYSIZEFRAME));
 
-            Add(new OBDELIXDockLeftRegion(this));
-            Add(new OBDELIXDockTopRegion(this));
-            Add(new OBDELIXDockRightRegion(this));
-            Add(new OBDELIXDockBottomRegion(this));
+            Add(new ADXDockLeftRegion(this));
+            Add(new ADXDockTopRegion(this));
+            Add(new ADXDockRightRegion(this));
+            Add(new ADXDockBottomRegion(this));
         }
 
-        public OBDELIXDockRegion GetRegion(FloatingDock dock, Monitor monitor)
+        public ADXDockRegion GetRegion(FloatingDock dock, Monitor monitor)
         {
-            OBDELIXDockRegion ret = null;
+            ADXDockRegion ret = null;
             if (monitor.Handle == DefaultMonitor.Handle)
             {
-                foreach (OBDELIXDockRegion region in this)
+                foreach (ADXDockRegion region in this)
                 {
                     if (region.Dock == dock)
                     {
@@ -180,14 +180,14 @@ namespace ElsaVia
             return ret;
         }
 
-        public OBDELIXDockRegion GetTargetRegion(Point pt)
+        public ADXDockRegion GetTargetRegion(Point pt)
         {
-            OBDELIXDockRegion region = null;
+            ADXDockRegion region = null;
 
             Rectangle area = this.FullArea;
             if (area.Contains(pt))
             {
-                foreach (OBDELIXDockRegion reg in this)
+                foreach (ADXDockRegion reg in this)
                 {
                     if (reg.HotArea.Contains(pt))
                     {
@@ -214,7 +214,7 @@ namespace ElsaVia
             bool exists = false;
             if (monitorHandle == DefaultMonitor.Handle)
             {
-                foreach (OBDELIXDockRegion region in this)
+                foreach (ADXDockRegion region in this)
                 {
                     if ((region.Dock == dock) && (region.Enabled == false))
                     {
@@ -257,7 +257,7 @@ namespace ElsaVia
         {
             if (monitorHandle == DefaultMonitor.Handle)
             {
-                foreach (OBDELIXDockRegion region in this)
+                foreach (ADXDockRegion region in this)
                 {
                     region.GetReservedArea(ref area);
                 }
@@ -266,7 +266,7 @@ namespace ElsaVia
 
         public void GetForm(Action<FloatingForm> action)
         {
-            foreach (OBDELIXDockRegion region in this)
+            foreach (ADXDockRegion region in this)
             {
                 region.GetForm(action);
             }
