@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ObroVik.AddIns.Common.Windows;
-using DevExpress.XtraEditors;
+using ObroVik.AddIns.AdxControls;
 
 namespace ObroVik.AddIns.XLCombineRows
 {
@@ -11,7 +11,7 @@ namespace ObroVik.AddIns.XLCombineRows
 	#region Utils for XLCombineRows
 
 	/// <summary>
-	/// Shared helpers for DPI lookup, text measurement, control walking and image tooltips.
+	/// Shared helpers for DPI lookup, text measurement, control walking and tooltips.
 	/// </summary>
 	internal class Utils
 	{
@@ -67,37 +67,9 @@ namespace ObroVik.AddIns.XLCombineRows
 			}
 		}
 
-		internal static void SetImageToolTip(BaseControl control, Image image)
+		internal static void SetTooltip(InfoTip infoTip, string text)
 		{
-			if (image != null)
-			{
-				DevExpress.Utils.ToolTipItem tipItem = new DevExpress.Utils.ToolTipItem();
-				tipItem.Appearance.Image = image;
-				tipItem.Appearance.Options.UseImage = true;
-				tipItem.Image = image;
-				DevExpress.Utils.SuperToolTip sTip = new DevExpress.Utils.SuperToolTip();
-				sTip.DistanceBetweenItems = 0;
-				sTip.Items.Add(tipItem);
-				control.SuperTip = sTip;
-			}
-			else
-			{
-				// Passing a null image tears down the tooltip: items are disposed first, then the
-				// SuperTip itself, then the reference is cleared.
-				if (control.SuperTip != null)
-				{
-					if (control.SuperTip.Items != null)
-					{
-						foreach (DevExpress.Utils.ToolTipItem tipItem in control.SuperTip.Items)
-						{
-							tipItem.Dispose();
-						}
-						control.SuperTip.Items.Clear();
-					}
-					control.SuperTip.Dispose();
-					control.SuperTip = null;
-				}
-			}
+			infoTip.Text = text;
 		}
 	}
 	#endregion

@@ -101,4 +101,24 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
             return base.GetHashCode();
         }
     }
+
+    /// <summary>
+    /// Kind of a built-in delimiter; the value is the delimiter's OrderIndex.
+    /// </summary>
+    public enum ValueDelimiterKind
+    {
+        vdkSemicolon,
+        vdkComma,
+        vdkFullStop,
+        vdkSpace,
+        vdkNewline,
+        vdkAggregateFunctionsAverage,
+        vdkAggregateFunctionsCount,
+        vdkAggregateFunctionsMax,
+        vdkAggregateFunctionsMin,
+        vdkAggregateFunctionsProduct,
+        vdkAggregateFunctionsStDevP,
+        vdkAggregateFunctionsStDevS,
+        vdkAggregateFunctionsSum
+    }
 }
