@@ -115,6 +115,7 @@ namespace Microsoft.Office.Interop.Excel
         void Activate();
         void Save();
         void SaveAs(object Filename);
+        void SaveCopyAs(object Filename);
         void Close(object SaveChanges = null);
     }
 

@@ -160,6 +160,11 @@ namespace Microsoft.Office.Interop.Excel
             Saved = true;
         }
 
+        public void SaveCopyAs(object Filename)
+        {
+            xl.SaveAs(System.IO.Path.GetFullPath(Convert.ToString(Filename)));
+        }
+
         public void Close(object SaveChanges = null)
         {
             if (SaveChanges is bool && (bool)SaveChanges)
