@@ -41,6 +41,7 @@ namespace ElsaVia
 		public AsyncDispatcher()
 		{
 			CreateParams cp = new CreateParams();
+			cp.Caption = string.Empty;
 			this.CreateHandle(cp);
 			thisHandle = this.Handle;
 			asyncCallBacks = new List<AsyncProc>();
@@ -49,7 +50,7 @@ namespace ElsaVia
 		}
 		public void Dispose()
 		{
-			this.DestroyHandle();
+			WinAPI.DestroyWindow(this.Handle);
 		}
 		void ExecuteCallback(int id)
 		{

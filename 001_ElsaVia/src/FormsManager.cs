@@ -172,7 +172,7 @@ using System.Linq;
                 subclass = null;
                 // Destroying the receiver ends the SendMessage round trips used by the region
                 // helpers.
-                receiver.DestroyHandle();
+                WinAPI.DestroyWindow(receiver.Handle);
                 receiver = null;
                 if (painter != null)
                 {
