@@ -65,6 +65,9 @@ namespace Tests.Shared
         [DllImport("libwin32stub.so", EntryPoint = "PostMessageW")]
         public static extern bool Post(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
+        [DllImport("libwin32stub.so", EntryPoint = "SetWindowPos")]
+        public static extern bool SetPos(IntPtr hWnd, IntPtr after, int x, int y, int cx, int cy, int flags);
+
         public static IntPtr Point(int x, int y)
         {
             return (IntPtr)((y << 16) | (x & 0xFFFF));
