@@ -38,6 +38,14 @@ namespace Tests.Shared
             invoker.Invoke(action);
         }
 
+        /// <summary>
+        /// Starts the action on the UI thread without waiting for it (e.g. a modal dialog).
+        /// </summary>
+        public void Begin(Action action)
+        {
+            invoker.BeginInvoke(action);
+        }
+
         public T Run<T>(Func<T> func)
         {
             return (T)invoker.Invoke(func);
