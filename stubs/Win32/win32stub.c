@@ -474,6 +474,11 @@ void *GetDC(HWND hwnd) { return (void *)query(hwnd, Q_GETDC, 0); }
 void *GetWindowDC(HWND hwnd) { return (void *)query(hwnd, Q_GETDC, 1); }
 int32_t ReleaseDC(HWND hwnd, void *hdc) { return (int32_t)query(hwnd, Q_RELEASEDC, (intptr_t)hdc); }
 
+/* The screen has Windows' default 96 dots per inch. */
+#define LOGPIXELSX 88
+#define LOGPIXELSY 90
+int32_t GetDeviceCaps(void *hdc, int32_t index) { return (index == LOGPIXELSX || index == LOGPIXELSY) ? 96 : 0; }
+
 static intptr_t gdiHandles = 0x6000;
 static void *new_gdi(void) { return (void *)__sync_add_and_fetch(&gdiHandles, 1); }
 
