@@ -19,10 +19,10 @@ namespace Win32Stub
     {
         const string Lib = "libwin32stub.so";
 
-        const int F_DELIVER = 0, F_POST = 1, F_QUERY = 2, F_RECT = 3, F_TEXT = 4, F_SETPOS = 5;
+        const int F_DELIVER = 0, F_POST = 1, F_QUERY = 2, F_RECT = 3, F_TEXT = 4, F_SETPOS = 5, F_MEASURE = 6;
         const int Q_ISWINDOW = 1, Q_VISIBLE = 2, Q_ENABLED = 3, Q_OWNER = 4, Q_PARENT = 5, Q_STYLE = 6, Q_EXSTYLE = 7,
             Q_THREAD = 8, Q_ACTIVE = 9, Q_SETACTIVE = 10, Q_ENABLE = 11, Q_SETOWNER = 12, Q_NEXTCHILD = 13,
-            Q_GETDC = 14, Q_RELEASEDC = 15, Q_DESTROY = 16;
+            Q_GETDC = 14, Q_RELEASEDC = 15, Q_DESTROY = 16, Q_LCID = 17;
 
         const int WH_GETMESSAGE = 3, HC_ACTION = 0, PM_REMOVE = 1;
         const uint WM_WINDOWPOSCHANGING = 0x46;
@@ -34,6 +34,7 @@ namespace Win32Stub
         delegate IntPtr QueryProc(IntPtr hwnd, int what, IntPtr arg);
         delegate int RectProc(IntPtr hwnd, int client, IntPtr rect);
         delegate int TextProc(IntPtr hwnd, int what, IntPtr buffer, int max);
+        delegate int MeasureProc(IntPtr hdc, IntPtr text, int count, IntPtr size);
         delegate int SetPosProc(IntPtr hwnd, IntPtr after, int x, int y, int cx, int cy, int flags);
 
         [DllImport(Lib)] static extern void w32s_register(int slot, IntPtr fn);
@@ -130,6 +131,7 @@ namespace Win32Stub
                 Register(F_RECT, new RectProc(GetRect));
                 Register(F_TEXT, new TextProc(GetText));
                 Register(F_SETPOS, new SetPosProc(SetPos));
+                Register(F_MEASURE, new MeasureProc(Measure));
 
                 Rectangle bounds = Screen.PrimaryScreen.Bounds;
                 Rectangle work = Screen.PrimaryScreen.WorkingArea;
@@ -277,6 +279,7 @@ namespace Win32Stub
                     case Q_NEXTCHILD: return NextChild(hwnd, handle, arg);
                     case Q_GETDC: return GetDC(handle);
                     case Q_RELEASEDC: return ReleaseDC(arg);
+                    case Q_LCID: return (IntPtr)System.Globalization.CultureInfo.CurrentCulture.LCID;
                 }
                 if (hwnd == null) return IntPtr.Zero;
                 switch (what)
@@ -475,6 +478,24 @@ namespace Win32Stub
                             .Invoke(null, new object[] { handle, show, (pos.flags & SWP_NOACTIVATE) == 0 });
                     }
                 });
+                return 1;
+            }
+            catch (Exception e)
+            {
+                Report(e);
+                return 0;
+            }
+        }
+
+        static int Measure(IntPtr hdc, IntPtr text, int count, IntPtr size)
+        {
+            try
+            {
+                string s = Marshal.PtrToStringAnsi(text);
+                if (count < s.Length) s = s.Substring(0, count);
+                Size extent = TextRenderer.MeasureText(s, Control.DefaultFont, Size.Empty, TextFormatFlags.NoPadding);
+                Marshal.WriteInt32(size, 0, extent.Width);
+                Marshal.WriteInt32(size, 4, extent.Height);
                 return 1;
             }
             catch (Exception e)

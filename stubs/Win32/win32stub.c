@@ -26,11 +26,11 @@ typedef int32_t (*MONITORENUMPROC)(void *, void *, RECT *, intptr_t);
 /* what w32s_query answers */
 enum {
 	Q_ISWINDOW = 1, Q_VISIBLE, Q_ENABLED, Q_OWNER, Q_PARENT, Q_STYLE, Q_EXSTYLE, Q_THREAD,
-	Q_ACTIVE, Q_SETACTIVE, Q_ENABLE, Q_SETOWNER, Q_NEXTCHILD, Q_GETDC, Q_RELEASEDC, Q_DESTROY
+	Q_ACTIVE, Q_SETACTIVE, Q_ENABLE, Q_SETOWNER, Q_NEXTCHILD, Q_GETDC, Q_RELEASEDC, Q_DESTROY, Q_LCID
 };
 
 /* functions of the managed part */
-enum { F_DELIVER, F_POST, F_QUERY, F_RECT, F_TEXT, F_SETPOS, F_COUNT };
+enum { F_DELIVER, F_POST, F_QUERY, F_RECT, F_TEXT, F_SETPOS, F_MEASURE, F_COUNT };
 static void *host[F_COUNT];
 
 typedef LRESULT (*deliver_fn)(HWND, uint32_t, intptr_t, intptr_t);
@@ -38,6 +38,7 @@ typedef int32_t (*post_fn)(HWND, uint32_t, intptr_t, intptr_t);
 typedef intptr_t (*query_fn)(HWND, int32_t, intptr_t);
 typedef int32_t (*rect_fn)(HWND, int32_t, RECT *);
 typedef int32_t (*text_fn)(HWND, int32_t, WCHAR *, int32_t);
+typedef int32_t (*measure_fn)(void *, const char *, int32_t, int32_t *);
 typedef int32_t (*setpos_fn)(HWND, HWND, int32_t, int32_t, int32_t, int32_t, int32_t);
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
@@ -64,6 +65,7 @@ static intptr_t query(HWND hwnd, int32_t what, intptr_t arg)
 
 uint32_t GetCurrentThreadId(void) { return (uint32_t)syscall(SYS_gettid); }
 uint32_t GetCurrentProcessId(void) { return (uint32_t)getpid(); }
+int32_t GetUserDefaultLCID(void) { return (int32_t)query(NULL, Q_LCID, 0); }
 
 /* ---------- registered messages ---------- */
 
@@ -487,6 +489,15 @@ void *CreateCompatibleBitmap(void *hdc, int32_t cx, int32_t cy) { return new_gdi
 void *SelectObject(void *hdc, void *obj) { return new_gdi(); }
 int32_t DeleteObject(void *obj) { return 1; }
 void *CreateSolidBrush(uint32_t color) { return new_gdi(); }
+
+/* Measured in the default GUI font; size is a SIZE (cx, cy). */
+int32_t GetTextExtentPoint32A(void *hdc, const char *text, int32_t count, int32_t *size)
+{
+	size[0] = size[1] = 0;
+	return host[F_MEASURE] && text ? ((measure_fn)host[F_MEASURE])(hdc, text, count, size) : 0;
+}
+
+int32_t GetTextExtentPoint32(void *hdc, const char *text, int32_t count, int32_t *size) { return GetTextExtentPoint32A(hdc, text, count, size); }
 
 #define SIMPLEREGION 2
 int32_t ExcludeClipRect(void *hdc, int32_t l, int32_t t, int32_t r, int32_t b) { return SIMPLEREGION; }
