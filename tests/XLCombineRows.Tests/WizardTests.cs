@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using ObroVik.AddIns.AdxControls;
-using ObroVik.AddIns.Templates;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.XLCombineRows;
 using ObroVik.AddIns.XLCombineRows.Classes;
@@ -19,7 +18,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 public class WizardTests : IDisposable
 {
     readonly UiThread ui = UiThread.Instance;
-    readonly Timer trialCloser = new Timer { Interval = 50 };
     Excel.Worksheet sheet;
     crwWizard wizard;
 
@@ -33,25 +31,10 @@ public class WizardTests : IDisposable
         { "ANN", "Oslo", 5.0 },
     };
 
-    public WizardTests()
-    {
-        // The refusing licence shows its trial dialog when the wizard is shown; the user closes it.
-        trialCloser.Tick += (sender, e) =>
-        {
-            foreach (Form form in Application.OpenForms.OfType<trialForm>().ToArray())
-                form.Close();
-        };
-        ui.Run(() => trialCloser.Start());
-    }
-
     public void Dispose()
     {
-        ui.Run(() =>
-        {
-            trialCloser.Dispose();
-            if (wizard != null)
-                wizard.Dispose();
-        });
+        if (wizard != null)
+            ui.Run(() => wizard.Dispose());
         Registry.CurrentUser.DeleteSubKeyTree(AddinManager.OptionsKey, false);
     }
 
