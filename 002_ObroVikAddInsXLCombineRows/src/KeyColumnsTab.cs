@@ -108,7 +108,7 @@ namespace ObroVik.AddIns.XLCombineRows
 				{
 					table.Nodes.Clear();
 					foreach (ColumnData column in action.RangeColumns)
-						table.Nodes.Add(false, column.Name, null).Tag = column;
+						table.Nodes.Add(false).Tag = column;
 				}
 
 				dataRange = owner.selectRangeControllerItem.GetDataRange();
