@@ -2,10 +2,10 @@ namespace ObroVik.AddIns.XLCombineRows {
     using System;
     using System.Windows.Forms;
     using ObroVik.AddIns.Common.XL;
-    using ObroVik.AddIns.XLCombineRows.Forms;
     using ObroVik.AddIns.Templates;
     using ObroVik.AddIns.Common.Windows;
     using ObroVik.AddIns.Common.XL.Templates.Service;
+    using Office = Microsoft.Office.Core;
 
     /// <summary>
     /// Wraps the licensing object. The constructor starts it, the properties expose its
@@ -78,12 +78,16 @@ namespace ObroVik.AddIns.XLCombineRows {
             }
         }
 
+        internal AdxThreadInfo(ObroVik.AddIns.Common.AdxThreadInfoProperties properties)
+            : this() {
+        }
+
         void IDisposable.Dispose() {
             if (this.appObject != null) {
                 // Method3 has to run before the COM reference is released, because the object
                 // cannot be called after ReleaseComObject.
                 this.appObject.Method3();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(this.appObject);
+                ObroVik.AddIns.Common.adxUtils.ReleaseComObject(this.appObject);
             }
         }
 

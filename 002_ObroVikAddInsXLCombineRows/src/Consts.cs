@@ -109,6 +109,30 @@ namespace ObroVik.AddIns.XLCombineRows
 
         public const int TRIAL_MIN_DAYS_LEFT = 1;
 
+        public static Version ProductVersion
+        {
+            get { return Assembly.GetExecutingAssembly().GetName().Version; }
+        }
+
+        /// <summary>
+        /// There is an entry for both bool values, so indexing with any bool always finds a suffix.
+        /// </summary>
+        public static readonly Dictionary<bool, string> RegSuffixes = new Dictionary<bool, string> {
+            { false, "T" },
+            { true,  "R" }
+        };
+
+        private const string productHelpFileName = "help.chm";
+
+        public static string ProductHelpFilePath
+        {
+            get { return System.IO.Path.Combine(adxUtils.GetAppDirectory(), productHelpFileName); }
+        }
+
+        internal static string msgAdxThreadError =
+        "   The add-in cannot load one of its dlls. \n" +
+        "   Please close Excel and try to reinstall the add-in. \n\n" +
+        "   If this does not help, please contact us at: support@addins.example";
 
     }
 }

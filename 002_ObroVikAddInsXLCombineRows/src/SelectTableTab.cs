@@ -91,7 +91,7 @@ namespace ObroVik.AddIns.XLCombineRows
 			{
 				// Release the COM wrapper for the data range whether validation succeeds, fails or
 				// throws, so Excel is not left holding a reference to it.
-				if (dataRange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange);
+				if (dataRange != null) ObroVik.AddIns.Common.adxUtils.ReleaseComObject(dataRange);
 				dataRange = null;
 			}
 		}
@@ -131,7 +131,7 @@ namespace ObroVik.AddIns.XLCombineRows
 			}
 			finally
 			{
-				if (range != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(range);
+				if (range != null) ObroVik.AddIns.Common.adxUtils.ReleaseComObject(range);
 				range = null;
 			}
 		}

@@ -504,19 +504,19 @@ using Excel = Microsoft.Office.Interop.Excel;
           // Every COM reference taken above is released here, including on the early return for a
           // non-worksheet and on each warning.
           if (activeWorksheet != null)
-            Marshal.ReleaseComObject(activeWorksheet);
+            adxUtils.ReleaseComObject(activeWorksheet);
           activeWorksheet = null;
 
           if (theActiveWindow != null)
-            Marshal.ReleaseComObject(theActiveWindow);
+            adxUtils.ReleaseComObject(theActiveWindow);
           theActiveWindow = null;
 
           if (theActiveWorkbook != null)
-            Marshal.ReleaseComObject(theActiveWorkbook);
+            adxUtils.ReleaseComObject(theActiveWorkbook);
           theActiveWorkbook = null;
 
           if (theActiveSheets != null)
-            Marshal.ReleaseComObject(theActiveSheets);
+            adxUtils.ReleaseComObject(theActiveSheets);
           theActiveSheets = null;
         }
 
@@ -631,7 +631,7 @@ using Excel = Microsoft.Office.Interop.Excel;
             finally
             {
               if (workSheet != null)
-                Marshal.ReleaseComObject(workSheet);
+                adxUtils.ReleaseComObject(workSheet);
               workSheet = null;
             }
           }
@@ -1024,13 +1024,13 @@ using Excel = Microsoft.Office.Interop.Excel;
           if (adxRangeUtils.SameRange(range, value))
           {
             if (value != null)
-              Marshal.ReleaseComObject(value);
+              adxUtils.ReleaseComObject(value);
             value = null;
             return;
           }
 
           if (range != null)
-            Marshal.ReleaseComObject(range);
+            adxUtils.ReleaseComObject(range);
           range = null;
           range = value;
         }
@@ -1046,7 +1046,7 @@ using Excel = Microsoft.Office.Interop.Excel;
       public void ResetChanged()
       {
         if (rangeOld != null)
-          Marshal.ReleaseComObject(rangeOld);
+          adxUtils.ReleaseComObject(rangeOld);
         rangeOld = null;
 
         // get_Offset(0) returns a separate reference to the same cells, so rangeOld can be
@@ -1057,11 +1057,11 @@ using Excel = Microsoft.Office.Interop.Excel;
       public void Dispose()
       {
         if (Range != null)
-          Marshal.ReleaseComObject(Range);
+          adxUtils.ReleaseComObject(Range);
         Range = null;
 
         if (rangeOld != null)
-          Marshal.ReleaseComObject(rangeOld);
+          adxUtils.ReleaseComObject(rangeOld);
         rangeOld = null;
       }
     }

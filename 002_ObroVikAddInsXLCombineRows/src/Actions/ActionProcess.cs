@@ -8,7 +8,6 @@ using ObroVik.AddIns.XLCombineRows.Classes;
 using ObroVik.AddIns.Controllers;
 using AE_Common = ObroVik.AddIns.Common;
 using AE_Templates = ObroVik.AddIns.Templates;
-using AE_CRW_ThreadUtils = Ablebits.CRW.ThreadUtils;
 using EAdxExcelAddinException = ObroVik.AddIns.XL.EAdxExcelAddinException;
 using EAdxExcelAddinWarning = ObroVik.AddIns.XL.EAdxExcelAddinWarning;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -309,7 +308,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         }
                         finally
                         {
-                            Marshal.ReleaseComObject(dataRangeRows);
+                            Common.adxUtils.ReleaseComObject(dataRangeRows);
                         }
                     }
                     e.position = 0;
@@ -816,7 +815,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         {
                             if (tmpInsertRange != null)
                             {
-                                Marshal.ReleaseComObject(tmpInsertRange);
+                                Common.adxUtils.ReleaseComObject(tmpInsertRange);
                             }
                             tmpInsertRange = null;
                         }
@@ -826,8 +825,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     Common.adxUtils.ReleaseComObject(rowNumColumnRange); rowNumColumnRange = null;
                     Common.adxUtils.ReleaseComObject(concatRange); concatRange = null;
                     Common.adxUtils.ReleaseComObject(sortedRowNumColumnRange); sortedRowNumColumnRange = null;
-                    if (dataRange != null) Marshal.ReleaseComObject(dataRange); dataRange = null;
-                    if (sourceRange != null) Marshal.ReleaseComObject(sourceRange); sourceRange = null;
+                    if (dataRange != null) Common.adxUtils.ReleaseComObject(dataRange); dataRange = null;
+                    if (sourceRange != null) Common.adxUtils.ReleaseComObject(sourceRange); sourceRange = null;
                     _actionProcess.ActionResult.SelectRanges();
                     e.UpdatePosition();
                     _actionProcess.DoStep();
@@ -855,7 +854,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 {
                     if (pivotTable != null)
                     {
-                        Marshal.ReleaseComObject(pivotTable);
+                        Common.adxUtils.ReleaseComObject(pivotTable);
                     }
                 }
             }
@@ -915,7 +914,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 {
                     if (dataRange != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange);
+                        Common.adxUtils.ReleaseComObject(dataRange);
                     }
                     dataRange = null;
                 }
@@ -999,7 +998,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
             {
                 if (dataRange != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(dataRange);
+                    Common.adxUtils.ReleaseComObject(dataRange);
                 }
                 dataRange = null;
             }
@@ -1072,7 +1071,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 {
                     return false;
                 }
-                Marshal.ReleaseComObject(dataWorksheet);
+                Common.adxUtils.ReleaseComObject(dataWorksheet);
             }
             return true;
         }

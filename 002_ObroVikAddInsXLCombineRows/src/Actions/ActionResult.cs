@@ -18,7 +18,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
         public void Dispose()
         {
             if (this.ResultRange != null)
-                Marshal.ReleaseComObject(this.ResultRange);
+                ObroVik.AddIns.Common.adxUtils.ReleaseComObject(this.ResultRange);
             this.ResultRange = null;
         }
 
@@ -55,11 +55,11 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     finally
                     {
                         if (r != null)
-                            Marshal.ReleaseComObject(r);
+                            ObroVik.AddIns.Common.adxUtils.ReleaseComObject(r);
                         r = null;
 
                         if (listObj != null)
-                            Marshal.ReleaseComObject(listObj);
+                            ObroVik.AddIns.Common.adxUtils.ReleaseComObject(listObj);
                         listObj = null;
                     }
                 }

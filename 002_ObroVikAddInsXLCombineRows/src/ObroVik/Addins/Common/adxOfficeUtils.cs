@@ -1,8 +1,9 @@
 using System.Diagnostics;
+using System.Drawing;
 using System.Windows.Forms;
 using ObroVik.MSO;
 
-namespace ObroVik.Addins.Common {
+namespace ObroVik.AddIns.Common {
         /// <summary>
         /// Contains useful static functions.
         /// </summary>
@@ -63,6 +64,19 @@ namespace ObroVik.Addins.Common {
 				Process.Start(urlIxnenexAddInDownload);
 			}
 			
+			return result;
+		}
+
+		public static bool CheckSupportedOfficeVersion(ADXAddinModule addinModule, string productNameShort, string message, Icon icon)
+		{
+			bool result = CheckSupportedOfficeVersion(addinModule);
+
+			if (!result && !string.IsNullOrEmpty(message))
+			{
+				Messages.ShowMessage(icon, message, productNameShort);
+				Process.Start(urlIxnenexAddInDownload);
+			}
+
 			return result;
 		}
         }
