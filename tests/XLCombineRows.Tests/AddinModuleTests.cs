@@ -34,8 +34,8 @@ public class AddinModuleTests
         return tab.Controls.OfType<ADXRibbonGroup>().Single().Controls.OfType<ADXRibbonButton>().Single();
     }
 
-    /// <summary>Runs the action on the UI thread, closing each modal form it opens; returns their type names and texts.</summary>
-    static List<string> Answering(Action action)
+    /// <summary>Runs the action on the UI thread, closing each modal form it opens but a progress form; returns their type names and texts.</summary>
+    internal static List<string> Answering(Action action)
     {
         var shown = new List<string>();
         UiThread.Instance.Run(() =>
@@ -44,7 +44,7 @@ public class AddinModuleTests
             {
                 timer.Tick += (sender, e) =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is ObroVik.AddIns.Templates.ProgressForm)).ToArray())
                     {
                         shown.Add(form.GetType().Name + ": " + Texts(form));
                         form.Close();

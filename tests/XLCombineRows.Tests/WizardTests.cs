@@ -2,85 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using ObroVik.AddIns.AdxControls;
 using ObroVik.AddIns.XL;
 using ObroVik.AddIns.XLCombineRows;
 using ObroVik.AddIns.XLCombineRows.Classes;
 using ObroVik.AddIns.XLCombineRows.Localization;
-using Tests.Shared;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
 /// <summary>
-/// The wizard as AddinManager creates it once the licence check has passed, over a sheet of the Excel stand-in.
+/// The wizard's steps and run (jobs A3-A6, A8).
 /// </summary>
-public class WizardTests : IDisposable
+public class WizardTests : WizardTestBase
 {
-    readonly UiThread ui = UiThread.Instance;
-    Excel.Worksheet sheet;
-    crwWizard wizard;
-
-    static readonly object[,] people =
-    {
-        { "Name", "City", "Amount" },
-        { "Ann", "Oslo", 1.0 },
-        { "Bob", "Rome", 2.0 },
-        { "ann", "", 3.0 },
-        { "Cy", "Oslo", 4.0 },
-        { "ANN", "Oslo", 5.0 },
-    };
-
-    public void Dispose()
-    {
-        if (wizard != null)
-            ui.Run(() => wizard.Dispose());
-        Registry.CurrentUser.DeleteSubKeyTree(AddinManager.OptionsKey, false);
-    }
-
-    /// <summary>Shows the wizard over a new workbook holding the rows, with B3 selected; Next is unlocked as for a licensed copy.</summary>
-    void Show(object[,] rows)
-    {
-        ui.Run(() =>
-        {
-            var app = new Excel.ApplicationClass();
-            sheet = (Excel.Worksheet)app.Workbooks.Add().ActiveSheet;
-            sheet.get_Range("A1").get_Resize(rows.GetLength(0), rows.GetLength(1)).Value2 = rows;
-            sheet.get_Range("B3").Select();
-            adxExcelUtils.Initialize(app, null);
-
-            wizard = new crwWizard(null);
-            wizard.buttonNext.Enabled = true;
-            wizard.Show();
-        });
-        Assert.True(ui.WaitFor(() => wizard.ActionProcess.RangeColumns != null));
-        ui.Wait(200);
-    }
-
-    void Next()
-    {
-        ui.Run(() => wizard.buttonNext.PerformClick());
-    }
-
-    static Table TableOf(Control tab)
-    {
-        return (Table)tab.Controls["table"];
-    }
-
-    /// <summary>Steps 1 and 2 with Name as the key column.</summary>
-    void ToStep3()
-    {
-        Next();
-        ui.Run(() => TableOf(wizard.GetKeyColumnsTab()).Nodes[0].Checked = true);
-        Next();
-    }
-
-    /// <summary>The cell's formula, or its value as entered.</summary>
-    string Cell(int row, int column)
-    {
-        return ui.Run(() => Convert.ToString(((Excel.Range)sheet.Cells[row, column]).Formula));
-    }
-
     [Fact]
     public void Step1TakesTheCurrentRegionOrATypedTableAndKeepsTheBackupChoice()
     {
