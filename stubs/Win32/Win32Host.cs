@@ -187,6 +187,15 @@ namespace Win32Stub
             return nativeThreads.TryGetValue(thread.ManagedThreadId, out id) ? id : 0;
         }
 
+        /// <summary>
+        /// The Control whose window this is, or null: Mono's Control.FromHandle throws for a NativeWindow of another kind.
+        /// </summary>
+        static Control ControlOf(IntPtr handle)
+        {
+            NativeWindow window = NativeWindow.FromHandle(handle);
+            return window != null && window.GetType().DeclaringType == typeof(Control) ? Control.FromHandle(handle) : null;
+        }
+
         static CreateParams ParamsOf(Control control)
         {
             return (CreateParams)createParams.GetValue(control, null);
@@ -194,7 +203,7 @@ namespace Win32Stub
 
         static int StyleOf(IntPtr handle, object hwnd, bool ex)
         {
-            Control control = Control.FromHandle(handle);
+            Control control = ControlOf(handle);
             int style = control != null ? (ex ? ParamsOf(control).ExStyle : ParamsOf(control).Style)
                 : Convert.ToInt32(ex ? exStyleField.GetValue(hwnd) : styleField.GetValue(hwnd));
             if (ex) return style;
@@ -208,7 +217,7 @@ namespace Win32Stub
 
         static Rectangle BoundsOf(IntPtr handle, object hwnd, bool screen)
         {
-            Control control = Control.FromHandle(handle);
+            Control control = ControlOf(handle);
             if (control == null)
                 return new Rectangle((int)xField.GetValue(hwnd), (int)yField.GetValue(hwnd), (int)widthField.GetValue(hwnd), (int)heightField.GetValue(hwnd));
             if (!screen || control.Parent == null) return control.Bounds;
@@ -217,7 +226,7 @@ namespace Win32Stub
 
         static void OnWindowThread(IntPtr handle, Action action)
         {
-            Control control = Control.FromHandle(handle);
+            Control control = ControlOf(handle);
             if (control != null && control.InvokeRequired) control.Invoke(action);
             else action();
         }
@@ -302,14 +311,14 @@ namespace Win32Stub
                         bool enable = arg != IntPtr.Zero;
                         OnWindowThread(handle, () =>
                         {
-                            Control control = Control.FromHandle(handle);
+                            Control control = ControlOf(handle);
                             if (control is Form) enableWindow.Invoke(null, new object[] { handle, enable });
                             else if (control != null) control.Enabled = enable;
                             else enableWindow.Invoke(null, new object[] { handle, enable });
                         });
                         return wasDisabled ? (IntPtr)1 : IntPtr.Zero;
                     case Q_DESTROY:
-                        OnWindowThread(handle, () => Destroy(handle));
+                        OnWindowThread(handle, () => Destroy(handle, hwnd));
                         return (IntPtr)1;
                     case Q_SETOWNER:
                         IntPtr old = HandleOf(ownerField.GetValue(hwnd));
@@ -326,20 +335,22 @@ namespace Win32Stub
         }
 
         /// <summary>
-        /// Mono destroys a plain NativeWindow's window only once the NativeWindow has let go of it.
+        /// Mono destroys a plain NativeWindow's window only once the NativeWindow has let go of it, and marks it dead
+        /// only when X reports it destroyed (a Control's at once): it is marked here, as IsWindow must tell at once.
         /// </summary>
-        static void Destroy(IntPtr handle)
+        static void Destroy(IntPtr handle, object hwnd)
         {
             NativeWindow window = NativeWindow.FromHandle(handle);
-            if (window != null && Control.FromHandle(handle) == null) window.ReleaseHandle();
+            if (window != null && ControlOf(handle) == null) window.ReleaseHandle();
             destroyWindow.Invoke(null, new object[] { handle });
+            zombieField.SetValue(hwnd, true);
         }
 
         static void SetOwner(IntPtr handle, object hwnd, IntPtr owner)
         {
             object ownerHwnd = HwndOf(owner);
-            Form form = Control.FromHandle(handle) as Form;
-            Form ownerForm = Control.FromHandle(owner) as Form;
+            Form form = ControlOf(handle) as Form;
+            Form ownerForm = ControlOf(owner) as Form;
             // a Form owned by a Form is owned the way Mono's own Owner property does it
             if (form != null && ownerForm != null) form.Owner = ownerForm;
             else if (form != null && owner == IntPtr.Zero && form.Owner != null) form.Owner = null;
@@ -386,7 +397,7 @@ namespace Win32Stub
                 object hwnd = HwndOf(handle);
                 if (hwnd == null) return 0;
                 Rectangle r = BoundsOf(handle, hwnd, true);
-                Control control = Control.FromHandle(handle);
+                Control control = ControlOf(handle);
                 if (client != 0 && control != null)
                     r = control.RectangleToScreen(control.ClientRectangle);
                 Marshal.WriteInt32(rect, 0, r.Left);
@@ -408,7 +419,7 @@ namespace Win32Stub
             {
                 object hwnd = HwndOf(handle);
                 if (hwnd == null) return 0;
-                Control control = Control.FromHandle(handle);
+                Control control = ControlOf(handle);
                 string text;
                 if (what == 0)
                     text = control != null ? ParamsOf(control).ClassName : null;
@@ -462,7 +473,7 @@ namespace Win32Stub
                 }
                 OnWindowThread(handle, () =>
                 {
-                    Control control = Control.FromHandle(handle);
+                    Control control = ControlOf(handle);
                     bool move = (pos.flags & SWP_NOMOVE) == 0, size = (pos.flags & SWP_NOSIZE) == 0;
                     if (move || size)
                     {

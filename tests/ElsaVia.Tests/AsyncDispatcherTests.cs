@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using ElsaVia;
@@ -28,8 +29,10 @@ namespace ElsaVia.Tests
 
             Assert.True(ui.WaitFor(() => calls.Count == 3));
             ui.Wait(300);
+            IntPtr handle = dispatcher.Handle;
             ui.Run(() => dispatcher.Dispose());
             Assert.Equal(new[] { "first 1", "second 2", "later True" }, calls);
+            Assert.False(ui.Run(() => Win32.IsWindow(handle)));
         }
     }
 }

@@ -27,7 +27,11 @@ namespace ElsaVia.Tests
                 ui.Run(() => Win32.SetPos(first.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x80 | 0x17));
                 Assert.Null(ui.Run(() => form.Owner));
 
+                var receiver = (System.Windows.Forms.NativeWindow)typeof(FormsManager)
+                    .GetField("receiver", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(manager);
+                IntPtr receiverHandle = receiver.Handle;
                 ui.Run(() => FormsManager.DisposeStatic());
+                Assert.False(ui.Run(() => Win32.IsWindow(receiverHandle)));
                 ui.Run(() => Win32.Send(second.Handle, Win32.WM_ACTIVATE, (IntPtr)1, IntPtr.Zero));
                 Assert.Null(ui.Run(() => form.Owner));
                 Assert.NotSame(manager, ui.Run(() => FormsManager.GetInstance()));

@@ -68,6 +68,9 @@ namespace Tests.Shared
         [DllImport("libwin32stub.so", EntryPoint = "SetWindowPos")]
         public static extern bool SetPos(IntPtr hWnd, IntPtr after, int x, int y, int cx, int cy, int flags);
 
+        [DllImport("libwin32stub.so", EntryPoint = "IsWindow")]
+        public static extern bool IsWindow(IntPtr hWnd);
+
         public static IntPtr Point(int x, int y)
         {
             return (IntPtr)((y << 16) | (x & 0xFFFF));
