@@ -328,8 +328,8 @@ namespace ObroVik.AddIns.XLCombineRows
                 {
                     var item = node.GetValue(tableColumnDelimiter);
 					// Free text typed into a cell arrives as a plain string and becomes a
-					// user-defined delimiter whose value and display text are the same.
-					var dels = item is ValueDelimiter ? item as ValueDelimiter : new ValueDelimiter(item.ToString(), item.ToString(),comboBoxDelimiters.Items.Count, true, false);
+					// user-defined delimiter whose value has real spaces for the space symbol.
+					var dels = item is ValueDelimiter ? item as ValueDelimiter : new ValueDelimiter(item.ToString().Replace(Templates.Localization.ui.SymbolSpace, " "), item.ToString(),comboBoxDelimiters.Items.Count, true, false);
                     action.CombinedColumns.Add(new CombinedColumnsItem(
                         node.Tag as ColumnData,
 						dels));

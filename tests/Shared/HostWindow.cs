@@ -56,7 +56,7 @@ namespace Tests.Shared
     public static class Win32
     {
         public const int WM_ACTIVATE = 0x06, WM_SETTEXT = 0x0C, WM_SETCURSOR = 0x20, WM_MOUSEACTIVATE = 0x21,
-            WM_NCHITTEST = 0x84, WM_KEYDOWN = 0x100, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202,
+            WM_NCHITTEST = 0x84, WM_KEYDOWN = 0x100, WM_CHAR = 0x102, WM_MOUSEMOVE = 0x200, WM_LBUTTONDOWN = 0x201, WM_LBUTTONUP = 0x202,
             WM_NCLBUTTONDOWN = 0xA1, HTCAPTION = 2, HTCLOSE = 20, HTERROR = 0xFFFE, MK_LBUTTON = 1;
 
         [DllImport("libwin32stub.so", EntryPoint = "SendMessageW")]

@@ -34,9 +34,10 @@ public abstract class WizardTestBase : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(AddinManager.OptionsKey, false);
     }
 
-    /// <summary>A new workbook (or the file) holding the rows, with B3 selected, as the add-in's Excel.</summary>
+    /// <summary>A new workbook (or the file) holding the rows, with B3 selected, as the add-in's Excel; no stored options.</summary>
     protected void Open(object[,] rows, string file = null)
     {
+        Registry.CurrentUser.DeleteSubKeyTree(AddinManager.OptionsKey, false);
         ui.Run(() =>
         {
             var app = new Excel.ApplicationClass();
@@ -77,6 +78,21 @@ public abstract class WizardTestBase : IDisposable
         Next();
         ui.Run(() => TableOf(wizard.GetKeyColumnsTab()).Nodes[0].Checked = true);
         Next();
+    }
+
+    /// <summary>Keystrokes as Windows sends them to the box: each key down, then its character.</summary>
+    protected static void Type(Control box, string text)
+    {
+        foreach (char c in text)
+        {
+            Win32.Send(box.Handle, Win32.WM_KEYDOWN, (IntPtr)(c == '/' ? Keys.Oem2 : (Keys)char.ToUpper(c)), IntPtr.Zero);
+            Win32.Send(box.Handle, Win32.WM_CHAR, (IntPtr)c, IntPtr.Zero);
+        }
+    }
+
+    protected static void Press(Control box, Keys key)
+    {
+        Win32.Send(box.Handle, Win32.WM_KEYDOWN, (IntPtr)key, IntPtr.Zero);
     }
 
     /// <summary>The cell's formula, or its value as entered.</summary>

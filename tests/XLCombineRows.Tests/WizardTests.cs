@@ -9,6 +9,7 @@ using ObroVik.AddIns.XLCombineRows.Classes;
 using ObroVik.AddIns.XLCombineRows.Localization;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
+using ComboBox = ObroVik.AddIns.AdxControls.ComboBox;
 
 /// <summary>
 /// The wizard's steps and run (jobs A3-A6, A8).
@@ -96,13 +97,42 @@ public class WizardTests : WizardTestBase
             Assert.Same(Consts.ValueDelimiters[0], table.Nodes[1].GetValue(delimiter));
             tab.Controls["comboBoxDelimiters"].Text = " / ";
             table.Nodes[2].Checked = true;
-            table.Nodes[2].SetValue(delimiter, "sum");
             table.Nodes[1].SetValue(delimiter, null);
             Assert.Equal(messages.msgWarningCombineColumnsFillDelimiter, Assert.Throws<EAdxExcelAddinWarning>(() => tab.Validate()).Message);
 
-            table.Nodes[1].SetValue(delimiter, " / ");
+            // Amount's cell: the whole list from the drop button, narrowed to SUM by typing, picked with the keys.
+            table.ShowEditor(table.Nodes[2], delimiter);
+            ComboBox editor = table.Controls.OfType<ComboBox>().Single();
+            editor.Controls.OfType<System.Windows.Forms.Button>().Single().PerformClick();
+            ListBox list = wizard.Controls.OfType<ListBox>().Single();
+            Assert.Equal(editor.Items.Count, list.Items.Count);
+            Type(editor.InnerTextBox, "sum");
+            Assert.Equal(new[] { "SUM" }, list.Items.Cast<object>().Select(item => item.ToString()));
+            Press(editor.InnerTextBox, Keys.Down);
+            Press(editor.InnerTextBox, Keys.Return);
+        });
+        Assert.True(ui.WaitFor(() => !TableOf(wizard.GetActionColumnsTab()).Controls.OfType<ComboBox>().Any()));
+        ui.Run(() =>
+        {
+            ActionColumnsTab tab = wizard.GetActionColumnsTab();
+            Table table = TableOf(tab);
+            // City's cell: a typed delimiter, kept when the cell is left.
+            table.ShowEditor(table.Nodes[1], table.Columns[1]);
+            Type(table.Controls.OfType<ComboBox>().Single().InnerTextBox, "\b / ");
+            tab.Controls["checkBoxMergeUniqueValues"].Focus();
+        });
+        Assert.True(ui.WaitFor(() => !TableOf(wizard.GetActionColumnsTab()).Controls.OfType<ComboBox>().Any()));
+        ui.Run(() =>
+        {
+            ActionColumnsTab tab = wizard.GetActionColumnsTab();
             Assert.True(tab.Validate());
             Assert.Equal(new[] { "City: / ", "Amount:=SUM({0})" }, wizard.ActionProcess.CombinedColumns.Select(item => item.Column.Name + ":" + item.Delimiter.Value));
+
+            // The wizard closes with a cell still being edited.
+            TableOf(tab).ShowEditor(TableOf(tab).Nodes[1], TableOf(tab).Columns[1]);
+            Type(TableOf(tab).Controls.OfType<ComboBox>().Single().InnerTextBox, "+");
+            wizard.Dispose();
+            wizard = null;
         });
     }
 

@@ -65,6 +65,8 @@ namespace ObroVik.AddIns.AdxControls
 			dropButton.Width = 18;
 			dropButton.TabStop = false;
 			dropButton.Text = "\u25BE";
+			// Mono draws a button's text 4 px inside its padding, and none where it does not fit.
+			dropButton.Padding = new Padding(-4);
 			dropButton.Click += onDropButton_Click;
 
 			popup = new ListBox();
@@ -209,13 +211,14 @@ namespace ObroVik.AddIns.AdxControls
 
 		/// <summary>
 		/// Shows the items that pass the filter in a list under the box (above it when the form
-		/// has no room below).
+		/// has no room below). FilterItem gets the text in lower case, empty for the whole list.
 		/// </summary>
 		internal void ShowPopup(string searchText)
 		{
 			Form form = FindForm();
 			if (form == null)
 				return;
+			searchText = (searchText ?? string.Empty).ToLower();
 
 			popup.BeginUpdate();
 			try
@@ -231,7 +234,7 @@ namespace ObroVik.AddIns.AdxControls
 					if (!args.Cancel)
 						popup.Items.Add(item);
 				}
-				popup.SelectedIndex = popup.Items.IndexOf(value);
+				popup.SelectedIndex = (value == null) ? -1 : popup.Items.IndexOf(value);
 			}
 			finally
 			{
@@ -358,11 +361,11 @@ namespace ObroVik.AddIns.AdxControls
 
 		private void onTextBox_Leave(object sender, EventArgs e)
 		{
-			// A click into the list moves the focus there first; the list stays open for it.
+			// Focus moving into the list or onto the drop button leaves the list open.
 			if (IsHandleCreated)
 				BeginInvoke(new MethodInvoker(() =>
 				{
-					if (!popup.Focused)
+					if (!HasFocus)
 						HidePopup();
 				}));
 			else

@@ -52,6 +52,9 @@ namespace ObroVik.AddIns.AdxControls
 
 		public override Size GetPreferredSize(Size proposedSize)
 		{
+			// No proposed width means one line; Mono would wrap the text at MinimumSize.Width.
+			if (proposedSize.Width <= 1)
+				proposedSize.Width = int.MaxValue;
 			Size size = base.GetPreferredSize(proposedSize);
 			if (autoSizeMode == AutoSizeMode.GrowOnly)
 				size = new Size(System.Math.Max(size.Width, MinimumSize.Width), System.Math.Max(size.Height, MinimumSize.Height));

@@ -1002,9 +1002,10 @@ namespace ObroVik.AddIns.AdxControls
 
 		private void onEditor_Leave(object sender, EventArgs e)
 		{
+			// Without its window the table is being torn down, and the edit is dropped.
 			if (!IsHandleCreated)
 			{
-				HideEditor(true);
+				HideEditor(false);
 				return;
 			}
 			// Focus moving into the editor's own list keeps it open.

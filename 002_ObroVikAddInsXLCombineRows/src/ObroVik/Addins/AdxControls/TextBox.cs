@@ -158,6 +158,8 @@ namespace ObroVik.AddIns.AdxControls
 			button.Text = text;
 			button.Size = new Size(20, Math.Max(16, Height - Padding.Vertical));
 			button.Margin = Padding.Empty;
+			// Mono draws a button's text 4 px inside its padding, and none where it does not fit.
+			button.Padding = new Padding(-4);
 			button.TabStop = false;
 			button.Click += click;
 			if (!string.IsNullOrEmpty(toolTip))
