@@ -23,7 +23,6 @@ namespace ObroVik.MSO
 
     public interface IRibbonControl
     {
-        string Id { get; }
     }
 
     public class ADXRibbonControls : CollectionBase

@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Excel
@@ -67,14 +66,6 @@ namespace Microsoft.Office.Interop.Excel
         public Workbooks Workbooks
         {
             get { return workbooksCollection; }
-        }
-
-        public Range get_Range(object Cell1, object Cell2 = null)
-        {
-            WorksheetClass sheet = ActiveSheet as WorksheetClass;
-            if (sheet == null)
-                throw RangeClass.Error();
-            return sheet.get_Range(Cell1, Cell2);
         }
 
         public Range Intersect(Range Arg1, Range Arg2)
@@ -146,11 +137,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool UserControl { get; set; }
 
-        public string Name
-        {
-            get { return "Microsoft Excel"; }
-        }
-
         public string Version
         {
             get { return "14.0"; }
@@ -220,29 +206,6 @@ namespace Microsoft.Office.Interop.Excel
         internal WorkbooksClass(ApplicationClass application)
         {
             this.application = application;
-        }
-
-        public int Count
-        {
-            get { return application.workbooks.Count; }
-        }
-
-        public Workbook this[object Index]
-        {
-            get
-            {
-                if (Index is string)
-                {
-                    WorkbookClass found = application.workbooks.Find(w => string.Equals(w.Name, (string)Index, StringComparison.OrdinalIgnoreCase));
-                    if (found == null)
-                        throw RangeClass.Error();
-                    return found;
-                }
-                int i = Convert.ToInt32(Index);
-                if (i < 1 || i > application.workbooks.Count)
-                    throw RangeClass.Error();
-                return application.workbooks[i - 1];
-            }
         }
 
         public Workbook Add(object Template = null)

@@ -8,10 +8,7 @@ namespace Microsoft.Office.Core
     public enum MsoAppLanguageID
     {
         msoLanguageIDInstall = 1,
-        msoLanguageIDUI = 2,
-        msoLanguageIDHelp = 3,
-        msoLanguageIDExeMode = 4,
-        msoLanguageIDUIPrevious = 5
+        msoLanguageIDUI = 2
     }
 
     public interface LanguageSettings
@@ -66,13 +63,11 @@ namespace Microsoft.Office.Interop.Excel
         Workbook ActiveWorkbook { get; }
         object Selection { get; }
         Workbooks Workbooks { get; }
-        Range get_Range(object Cell1, object Cell2 = null);
         Range Intersect(Range Arg1, Range Arg2);
         Range Union(Range Arg1, Range Arg2);
         object get_International(object Index);
         LanguageSettings LanguageSettings { get; }
         bool UserControl { get; set; }
-        string Name { get; }
         string Version { get; }
         int Build { get; }
         int Hwnd { get; }
@@ -92,8 +87,6 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface Workbooks : IEnumerable
     {
-        int Count { get; }
-        Workbook this[object Index] { get; }
         Workbook Add(object Template = null);
         Workbook Open(string Filename);
     }
@@ -101,11 +94,8 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Workbook
     {
         string Name { get; }
-        string FullName { get; }
         string Path { get; }
-        bool Saved { get; set; }
         Sheets Worksheets { get; }
-        Sheets Sheets { get; }
         object ActiveSheet { get; }
         bool ProtectStructure { get; }
         bool ReadOnly { get; }
@@ -116,7 +106,6 @@ namespace Microsoft.Office.Interop.Excel
         void Save();
         void SaveAs(object Filename);
         void SaveCopyAs(object Filename);
-        void Close(object SaveChanges = null);
     }
 
     public interface Workbook : _Workbook
@@ -137,7 +126,6 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Worksheet
     {
         string Name { get; set; }
-        int Index { get; }
         object Parent { get; }
         Range Cells { get; }
         Range Rows { get; }
@@ -165,7 +153,6 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface SortFields
     {
-        int Count { get; }
         void Clear();
     }
 
@@ -177,7 +164,6 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface ListObject
     {
-        string Name { get; }
         Range Range { get; }
         bool ShowHeaders { get; }
         ListRows ListRows { get; }
@@ -197,8 +183,6 @@ namespace Microsoft.Office.Interop.Excel
 
     public interface PivotTable
     {
-        string Name { get; }
-        Range TableRange1 { get; }
     }
 
     public interface Range : IEnumerable
@@ -215,13 +199,11 @@ namespace Microsoft.Office.Interop.Excel
         int Row { get; }
         int Column { get; }
         Worksheet Worksheet { get; }
-        object Parent { get; }
         Range get_Offset(object RowOffset, object ColumnOffset);
         Range get_Resize(object RowSize, object ColumnSize);
         string get_Address(object RowAbsolute = null, object ColumnAbsolute = null, XlReferenceStyle ReferenceStyle = XlReferenceStyle.xlA1, object External = null, object RelativeTo = null);
         string get_AddressLocal(object RowAbsolute = null, object ColumnAbsolute = null, XlReferenceStyle ReferenceStyle = XlReferenceStyle.xlA1, object External = null, object RelativeTo = null);
         object Value2 { get; set; }
-        object get_Value(object RangeValueDataType = null);
         void set_Value(object RangeValueDataType, object value);
         object Text { get; }
         object Formula { get; set; }
@@ -236,7 +218,6 @@ namespace Microsoft.Office.Interop.Excel
         object PivotTable { get; }
         Range SpecialCells(XlCellType Type, object Value = null);
         object Select();
-        object Activate();
         object Clear();
         object ClearContents();
         object Copy(object Destination = null);

@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
-using System.Text;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
@@ -244,11 +243,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Worksheet Worksheet
-        {
-            get { return sheet; }
-        }
-
-        public object Parent
         {
             get { return sheet; }
         }
@@ -572,11 +566,6 @@ namespace Microsoft.Office.Interop.Excel
             set { SetValues(value); }
         }
 
-        public object get_Value(object RangeValueDataType = null)
-        {
-            return Values(true);
-        }
-
         public void set_Value(object RangeValueDataType, object value)
         {
             SetValues(value);
@@ -864,7 +853,7 @@ namespace Microsoft.Office.Interop.Excel
                         }
                     }
                     if (area.Contains(First.R1, First.C1))
-                        return new PivotTableClass(sheet, pivot, area);
+                        return new PivotTableClass();
                 }
                 throw Error("Unable to get the PivotTable property of the Range class");
             }
@@ -943,11 +932,6 @@ namespace Microsoft.Office.Interop.Excel
             sheet.selection = new List<Rect>(areas);
             sheet.Application.OnSheetSelectionChange(sheet, this);
             return true;
-        }
-
-        public object Activate()
-        {
-            return Select();
         }
 
         public object Clear()

@@ -58,11 +58,6 @@ namespace Microsoft.Office.Interop.Excel
             get { return name; }
         }
 
-        public string FullName
-        {
-            get { return fullName ?? name; }
-        }
-
         public string Path
         {
             get { return fullName != null ? System.IO.Path.GetDirectoryName(fullName) : string.Empty; }
@@ -73,11 +68,6 @@ namespace Microsoft.Office.Interop.Excel
         public Sheets Worksheets
         {
             get { return new SheetsClass(SheetList()); }
-        }
-
-        public Sheets Sheets
-        {
-            get { return Worksheets; }
         }
 
         public object ActiveSheet
@@ -163,16 +153,6 @@ namespace Microsoft.Office.Interop.Excel
         public void SaveCopyAs(object Filename)
         {
             xl.SaveAs(System.IO.Path.GetFullPath(Convert.ToString(Filename)));
-        }
-
-        public void Close(object SaveChanges = null)
-        {
-            if (SaveChanges is bool && (bool)SaveChanges)
-                Save();
-            application.workbooks.Remove(this);
-            if (application.activeWorkbook == this)
-                application.activeWorkbook = application.workbooks.Count > 0 ? application.workbooks[application.workbooks.Count - 1] : null;
-            xl.Dispose();
         }
     }
 
@@ -321,11 +301,6 @@ namespace Microsoft.Office.Interop.Excel
             get { return this; }
         }
 
-        public int Count
-        {
-            get { return sheet.sortFields; }
-        }
-
         public void Clear()
         {
             sheet.sortFields = 0;
@@ -341,11 +316,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             this.sheet = sheet;
             this.table = table;
-        }
-
-        public string Name
-        {
-            get { return table.Name; }
         }
 
         public Range Range
@@ -397,26 +367,6 @@ namespace Microsoft.Office.Interop.Excel
 
     internal class PivotTableClass : PivotTable
     {
-        private readonly WorksheetClass sheet;
-        private readonly IXLPivotTable pivot;
-        private readonly Rect area;
-
-        internal PivotTableClass(WorksheetClass sheet, IXLPivotTable pivot, Rect area)
-        {
-            this.sheet = sheet;
-            this.pivot = pivot;
-            this.area = area;
-        }
-
-        public string Name
-        {
-            get { return pivot.Name; }
-        }
-
-        public Range TableRange1
-        {
-            get { return new RangeClass(sheet, area); }
-        }
     }
 
     internal class AreasClass : Areas

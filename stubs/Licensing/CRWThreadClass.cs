@@ -10,11 +10,6 @@ namespace AdxCRWLoader
         {
         }
 
-        /// <summary>Shows the registration of a product; there is nothing to register here.</summary>
-        public void Method2(string productName, string helpFilePath, string hostName)
-        {
-        }
-
         /// <summary>Stops the check.</summary>
         public void Method3()
         {

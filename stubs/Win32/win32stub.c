@@ -106,16 +106,6 @@ uint32_t RegisterWindowMessageW(const WCHAR *name)
 	return id;
 }
 
-uint32_t RegisterWindowMessageA(const char *name)
-{
-	WCHAR buf[256];
-	int i;
-	if (!name) return 0;
-	for (i = 0; name[i] && i < 255; i++) buf[i] = (unsigned char)name[i];
-	buf[i] = 0;
-	return RegisterWindowMessageW(buf);
-}
-
 /* ---------- hooks ---------- */
 
 #define MAX_HOOKS 256
@@ -140,11 +130,6 @@ void *SetWindowsHookExW(int32_t type, HOOKPROC proc, void *hMod, int32_t thread)
 	}
 	pthread_mutex_unlock(&lock);
 	return i < MAX_HOOKS ? (void *)(intptr_t)(HOOK_BASE + i) : NULL;
-}
-
-void *SetWindowsHookExA(int32_t type, HOOKPROC proc, void *hMod, int32_t thread)
-{
-	return SetWindowsHookExW(type, proc, hMod, thread);
 }
 
 int32_t UnhookWindowsHookEx(void *hhk)

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 using ObroVik.AddIns.Common;
 
 namespace ObroVik.AddIns.AdxControls

@@ -192,11 +192,6 @@ namespace ObroVik.AddIns.AdxControls
 			}
 		}
 
-		internal bool IsPopupVisible
-		{
-			get { return popup.Visible; }
-		}
-
 		/// <summary>
 		/// True while the focus is in the box or in its list.
 		/// </summary>

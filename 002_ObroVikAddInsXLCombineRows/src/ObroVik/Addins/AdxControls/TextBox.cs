@@ -53,11 +53,6 @@ namespace ObroVik.AddIns.AdxControls
 
 		#region Properties
 
-		internal System.Windows.Forms.TextBox InnerTextBox
-		{
-			get { return textBox; }
-		}
-
 		public override string Text
 		{
 			get { return textBox.Text; }
@@ -167,11 +162,6 @@ namespace ObroVik.AddIns.AdxControls
 			buttonsPanel.Controls.Add(button);
 			updateButtonsVisible();
 			return button;
-		}
-
-		internal void SelectAll()
-		{
-			textBox.SelectAll();
 		}
 
 		protected override void OnGotFocus(EventArgs e)

@@ -142,11 +142,6 @@ namespace ObroVik.AddIns.Controllers
 			this.controller = controller;
 		}
 
-		public int Count
-		{
-			get { return list.Count; }
-		}
-
 		public int Add(SelectRangeControllerItem item)
 		{
 			item.Controller = controller;

@@ -7,10 +7,6 @@ namespace ObroVik.AddIns.XL
 	/// </summary>
 	public class EAdxExcelAddinException : Exception
 	{
-		public EAdxExcelAddinException()
-		{
-		}
-
 		public EAdxExcelAddinException(string message)
 			: base(message)
 		{
@@ -33,10 +29,6 @@ namespace ObroVik.AddIns.XL
 	/// </summary>
 	public class EAdxExcelAddinAbortException : EAdxExcelAddinException
 	{
-		public EAdxExcelAddinAbortException()
-		{
-		}
-
 		public EAdxExcelAddinAbortException(string message)
 			: base(message)
 		{

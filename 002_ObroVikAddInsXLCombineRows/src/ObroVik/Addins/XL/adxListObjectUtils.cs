@@ -1,4 +1,3 @@
-using System;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace ObroVik.AddIns.XL
