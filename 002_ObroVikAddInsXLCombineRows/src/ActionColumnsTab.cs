@@ -115,12 +115,8 @@ namespace ObroVik.AddIns.XLCombineRows
                     table.Nodes.Clear();
                     foreach (ColumnData column in action.RangeColumns)
                     {
-                        if (column.Tag == null)
-                        {
-                            TableNode node = table.Nodes.Add(false, column, null);
-                            node.Tag = column;
-
-                        }
+                        TableNode node = table.Nodes.Add(false, column, null);
+                        node.Tag = column;
                     }
 
                 }
@@ -518,7 +514,7 @@ namespace ObroVik.AddIns.XLCombineRows
                 else
 				{
                      owner.Options.LastDelimiter = parseDelimiters(value.ToString(),false);
-                     addValueToDelimiterItems((value as ValueDelimiter));
+                     addValueToDelimiterItems(owner.Options.LastDelimiter);
 				}
 
                 owner.Options.UserDelimiters = getUserDelimiters();

@@ -70,7 +70,7 @@ namespace ObroVik.AddIns.XLCombineRows
         {
             // Keyboard preview on the wizard is turned off once processing starts.
             owner.KeyPreview = false;
-            labelRowsCount.Visible = false;
+            labelRowsCount.Visible = true;
         }
 
         private void onActionProcess_ProcessRows(ActionProcess Sender)

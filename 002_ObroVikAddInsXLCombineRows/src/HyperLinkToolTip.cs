@@ -49,20 +49,22 @@ namespace ObroVik.AddIns.XLCombineRows
 			{
 				if (this.advControl.Text != value)
 				{
+					this.advControl.Text = value;
 					if (string.IsNullOrEmpty(value))
 					{
 						base.Controls.Remove(this.advControl);
-						// The handler is detached when the caption is cleared; a second non-empty
-						// text attaches it once more.
+						// The handler is detached when the caption is cleared and attached again
+						// when the link control is added back.
 						this.advControl.Click -= new System.EventHandler(this.OnLinkLabelClick);
 					}
 					else
 					{
-						this.advControl.Text = value;
 						(this.advControl as HyperLinkControl).Link = linkUrl;
-						this.advControl.Click += new System.EventHandler(this.OnLinkLabelClick);
 						if (this.advControl.Parent == null)
+						{
+							this.advControl.Click += new System.EventHandler(this.OnLinkLabelClick);
 							base.Controls.Add(this.advControl);
+						}
 					}
 					this.UpdateControls();
 				}

@@ -202,7 +202,7 @@ namespace ObroVik.AddIns.XLCombineRows
 			this.labelTip.TabIndex = 4;
 			this.labelTip.Text = "<b>TIP.</b> Before the next start of the Combine Rows Wizard, just select a cell " +
 				"within your main table,";
-			this.labelTip.Visible = false;
+			this.labelTip.Visible = true;
 			// 
 			// pictureTip
 			// 
@@ -213,7 +213,7 @@ namespace ObroVik.AddIns.XLCombineRows
 			this.pictureTip.Size = new System.Drawing.Size(20, 60);
 			this.pictureTip.TabIndex = 0;
 			this.pictureTip.TabStop = false;
-			this.pictureTip.Visible = false;
+			this.pictureTip.Visible = true;
 			// 
 			// checkBoxBackup
 			// 

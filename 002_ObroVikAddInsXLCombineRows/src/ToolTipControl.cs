@@ -109,15 +109,14 @@ namespace ObroVik.AddIns.XLCombineRows
 			{
 				if (this.advControl.Text != value)
 				{
-					// An empty caption removes the control but leaves its old Text, so setting the
-					// same text again is skipped by the check above.
+					// An empty caption removes the control.
+					this.advControl.Text = value;
 					if (string.IsNullOrEmpty(value))
 					{
 						base.Controls.Remove(this.advControl);
 					}
 					else
 					{
-						this.advControl.Text = value;
 						if (this.advControl.Parent == null)
 						{
 							base.Controls.Add(this.advControl);
@@ -167,17 +166,17 @@ namespace ObroVik.AddIns.XLCombineRows
 			}
 			set
 			{
-				// Setting the same image again removes the picture tip from the panel.
+				// A null image removes the picture tip from the panel.
 				if ((this.toolTipImage != value))
 				{
 					this.toolTipImage = value;
 					this.toolTip.Picture = this.toolTipImage;
-					if (this.toolTip.Parent == null)
+					if (value == null)
+						base.Controls.Remove(this.toolTip);
+					else if (this.toolTip.Parent == null)
 						base.Controls.Add(this.toolTip);
 					this.UpdateControls();
 				}
-				else
-					base.Controls.Remove(this.toolTip);
 			}
 		}
 

@@ -78,6 +78,7 @@ namespace ObroVik.AddIns.XLCombineRows
 				// If neither open nor create yields a key, RegKey stays null and every property
 				// access throws.
 				RegKey = AdxRegKey.CreateSubKey("Settings");
+				AdxRegKey.Close();
 			}
 		}
 	}

@@ -1058,7 +1058,7 @@ using Excel = Microsoft.Office.Interop.Excel;
       {
         if (Range != null)
           adxUtils.ReleaseComObject(Range);
-        Range = null;
+        range = null;
 
         if (rangeOld != null)
           adxUtils.ReleaseComObject(rangeOld);

@@ -1115,20 +1115,7 @@ namespace Microsoft.Office.Interop.Excel
             bool matchCase = !IsMissing(MatchCase) && Convert.ToBoolean(MatchCase);
             foreach (int key in keys)
                 if (key != 0 && (key < a.C1 || key > a.C2))
-                {
-                    // a key beside the range: the sort covers the table that holds both
-                    IXLTable table = null;
-                    foreach (IXLTable t in Xl.Tables)
-                    {
-                        Rect r = ToRect(t.RangeAddress);
-                        if (r.Contains(a.R1, a.C1) && r.Contains(a.R2, a.C2) && r.Contains(a.R1, key))
-                            table = t;
-                    }
-                    if (table == null)
-                        throw Error("The sort reference is not valid.");
-                    a = ToRect(table.RangeAddress);
-                    header = table.ShowHeaderRow;
-                }
+                    throw Error("The sort reference is not valid.");
             int top = a.R1 + (header ? 1 : 0);
             int count = a.R2 - top + 1;
             if (count < 2)

@@ -287,7 +287,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 adxExcelRowBlocks concatBlocks = null;
                 int rangeRowCount;
                 string concatFormulaR1C1 = null;
-                bool displayAlerts = false;
+                bool displayAlerts = adxExcelUtils.Application.DisplayAlerts;
                 adxExcelRowBlocks concatValueBlocks;
                 int lowBound, highBound, colGroupIndex;
                 List<RowGroup> duplicateRowsGroups;
@@ -676,8 +676,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         {
                             Excel.Range listRange = null;
                             object listObject = dataRange.GetListObject();
-                            listRange = adxListObjectUtils.Get_Range(listObject);
                             adxListObjectUtils.Resize(listObject, adxListObjectUtils.GetListRowsCount(listObject), adxListObjectUtils.GetListColumnsCount(listObject) + concatRange.Columns.Count);
+                            listRange = adxListObjectUtils.Get_Range(listObject);
                             _actionProcess.DataChanged = true;
                             if (_actionProcess.CancelProcessing()) return;
                             if (e.Cancel) return;
@@ -827,6 +827,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     Common.adxUtils.ReleaseComObject(sortedRowNumColumnRange); sortedRowNumColumnRange = null;
                     if (dataRange != null) Common.adxUtils.ReleaseComObject(dataRange); dataRange = null;
                     if (sourceRange != null) Common.adxUtils.ReleaseComObject(sourceRange); sourceRange = null;
+                    adxExcelUtils.Application.DisplayAlerts = displayAlerts;
                     _actionProcess.ActionResult.SelectRanges();
                     e.UpdatePosition();
                     _actionProcess.DoStep();
@@ -878,7 +879,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     }
                     if (this.HasPivotTable(dataRange))
                     {
-                        throw new EAdxExcelAddinWarning(string.Format(Localization.messages.msgWarningRangeHasOutline, Localization.strings.ProductNameShort));
+                        throw new EAdxExcelAddinWarning(AE_Templates.Localization.messages.RangeIsPivotTable);
                     }
                     try
                     {
@@ -1069,10 +1070,11 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 }
                 else
                 {
+                    Common.adxUtils.ReleaseComObject(dataWorksheet);
                     return false;
                 }
-                Common.adxUtils.ReleaseComObject(dataWorksheet);
             }
+            Common.adxUtils.ReleaseComObject(dataWorksheet);
             return true;
         }
 

@@ -79,9 +79,9 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
             MergeUniqueValues = adxRegSettings.RegGetBoolValue(AddinManager.OptionsKey, "MergeUniqueValues", Defaults.MergeUniqueValues);
             MergeNonEmptyValues = adxRegSettings.RegGetBoolValue(AddinManager.OptionsKey, "MergeNonEmptyValues", Defaults.MergeNonEmptyValues);
 
-            // The stored string is the delimiter's Text (Save writes LastDelimiter.Text), yet the
-            // fallback default is its Value.
-            string lastDelimiter = adxRegSettings.RegGetStringValue(AddinManager.OptionsKey, "LastDelimiter2", Defaults.LastDelimiter.Value);
+            // The stored string is the delimiter's Text (Save writes LastDelimiter.Text), and so is
+            // the fallback default.
+            string lastDelimiter = adxRegSettings.RegGetStringValue(AddinManager.OptionsKey, "LastDelimiter2", Defaults.LastDelimiter.Text);
             string lastDelimiterText = lastDelimiter;
 
             this.UserDelimiters = adxRegSettings.RegGetStringsValue(AddinManager.OptionsKey, "UserDelimiters2", null); 

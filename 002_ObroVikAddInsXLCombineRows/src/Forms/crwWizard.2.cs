@@ -262,6 +262,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
                 finally
                 {
                     // don't display app window
+                    if (activeForm != null)
+                        activeForm.Dispose();
                     activeForm = null;
 
                     // If ActiveSheet is chart then ActiveSheet does not reflect properties of a such sheet!(see MSDN helper about ActiveSheet)
@@ -341,10 +343,11 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         }
 
+        private Font trSecondRange_BoldFont;
         private void trSecondRange_NodeCellStyle(object sender, GetCustomNodeCellStyleEventArgs e)
         {
             if (e.Node.Level == 0)
-                e.Appearance.Font = new Font(e.Appearance.Font, FontStyle.Bold);
+                e.Appearance.Font = trSecondRange_BoldFont ?? (trSecondRange_BoldFont = new Font(e.Appearance.Font, FontStyle.Bold));
         }
 
         private void cmbDuplicatesColor_EditValueChanged(object sender, EventArgs e)
@@ -592,7 +595,9 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         void FillProcessingPageInfo()
         {
-            lblSingleRangeAction.Text = string.Format(lblSingleRangeAction.Text, adxRangeUtils.AddressLocal(ActionProcess.SourceSSR.DataRange, false, false, adxExcelUtils.Application.ReferenceStyle, false, Type.Missing));
+            if (lblSingleRangeAction.Tag == null)
+                lblSingleRangeAction.Tag = lblSingleRangeAction.Text;
+            lblSingleRangeAction.Text = string.Format((string)lblSingleRangeAction.Tag, adxRangeUtils.AddressLocal(ActionProcess.SourceSSR.DataRange, false, false, adxExcelUtils.Application.ReferenceStyle, false, Type.Missing));
             lblSingleRangeKeyColumns.Text = GetFormattedCombinedColumnsList();
         }
 

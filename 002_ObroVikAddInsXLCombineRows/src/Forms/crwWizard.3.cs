@@ -53,6 +53,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             // cell's lines into one unbroken outline.
             g.FillRectangle(hb, new Rectangle(r.X, r.Y, r.Width + 1, 1));
             g.FillRectangle(hb, new Rectangle(r.X, r.Bottom - 1, r.Width + 1, 1));
+            hb.Dispose();
             e.Handled = true;
         }
 
@@ -92,7 +93,6 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
                 btnStop.Text = "&Close";
                 btnStop.DialogResult = DialogResult.Cancel;
                 this.CancelButton = btnStop;
-                this.DialogResult = DialogResult.Cancel;
             }
         }
 
@@ -104,8 +104,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             // Turns off form-level key handling while rows are processed.
             this.KeyPreview = false;
             pnlActionProgress.Visible = true;
-            lblRowsCountLabel.Visible = false;
-            lblRowsCount.Visible = false;
+            lblRowsCountLabel.Visible = true;
+            lblRowsCount.Visible = true;
         }
 
         private void Source_AfterFillColumnNames(object Obj, bool AOnlyRefreshText)
@@ -172,9 +172,9 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             int colorVal = 0;
             arrCellPatternColors.Clear();
              
-            for(int i = 1; i < 56; i++) 
+            for(int i = 1; i <= 56; i++) 
             {
-                // Reads palette indices 1 through 55. The value comes back as a boxed double, so
+                // Reads palette indices 1 through 56. The value comes back as a boxed double, so
                 // it is unboxed as double before narrowing to int. FromOle reads it as an OLE
                 // color.
                 colorVal = (int)(double)workbook.get_Colors(i);
@@ -205,10 +205,11 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         private static void DrawSelectedComboboxItem(ListBoxDrawItemEventArgs e, TreeList treeList)
         {
-            if (e.State != DrawItemState.Selected)
+            if ((e.State & DrawItemState.Selected) == 0)
                 return;
 
-            e.Cache.FillRectangle(new SolidBrush(treeList.Appearance.FocusedCell.BackColor), e.Bounds);
+            using (var brush = new SolidBrush(treeList.Appearance.FocusedCell.BackColor))
+                e.Cache.FillRectangle(brush, e.Bounds);
 
             // The text is inset 2 px on each side, e.g. a bounds width of 100 gives x 2 and width
             // 96.
@@ -297,7 +298,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         private void DelimiterRepositoryItemComboBox_DrawItem(object sender, ListBoxDrawItemEventArgs e)
         {
-            if (e.State != DrawItemState.Selected)
+            if ((e.State & DrawItemState.Selected) == 0)
                 return;
 
             DrawSelectedComboboxItem(e, tblCombineColumns);

@@ -339,15 +339,13 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 			// Always update Home and Support page links
 			this.lblHomePage.Links[0].LinkData = "http://www.vendor.example/excel-combine-rows/index.php?r1=visitsite&r2=crw&r3=about";
 
-			// Each query value is escaped on its own before the whole URL is escaped. The version
-			// value combines the product version, the registration suffix selected by bRegVer, and
-			// the Excel version.
-			this.lblSupportPage.Links[0].LinkData = Uri.EscapeUriString(
+			// Each query value is escaped on its own. The version value combines the product
+			// version, the registration suffix selected by bRegVer, and the Excel version.
+			this.lblSupportPage.Links[0].LinkData =
 				string.Format("http://www.vendor.example/support/index.php?addin={0}&version={1}",
 					Uri.EscapeDataString("combinerows.net"),
 					Uri.EscapeDataString(String.Format("{0}{1}{2}/{3}", Consts.ProductVersion.ToString(), Consts.RegSuffixes[bRegVer], "", ObroVik.AddIns.Common.XL.adxExcelUtils.Application.ProductVersion))
-				)
-			);
+				);
 
 			this.RefreshButtons();
 			Wizard_RefreshCaption(this.pcMain.SelectedTabPage);

@@ -743,7 +743,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
         void tblCombineColumns_CellValueChanged(object sender, CellValueChangedEventArgs e)
         {
-            e.Node.SetValue(colCombineColumnDelimiter, owner.Options.LastDelimiter);
+            if ((bool)e.Node.GetValue(colCombineColumnChecked) && e.Node.GetValue(colCombineColumnDelimiter) == null)
+                e.Node.SetValue(colCombineColumnDelimiter, owner.Options.LastDelimiter);
         }
 
         static void ShowColumnComboboxPopup(TreeListColumn treeListColumn)
@@ -761,9 +762,10 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
         private static void DrawSelectedComboboxItem(ListBoxDrawItemEventArgs e, TreeList treeList)
         {
-            if ((e.State != DrawItemState.Selected))
+            if ((e.State & DrawItemState.Selected) == 0)
                 return;
-            e.Cache.FillRectangle(new SolidBrush(treeList.Appearance.FocusedCell.BackColor), e.Bounds);
+            using (var brush = new SolidBrush(treeList.Appearance.FocusedCell.BackColor))
+                e.Cache.FillRectangle(brush, e.Bounds);
             Rectangle last = new Rectangle(2, e.Bounds.Top, e.Bounds.Width - 4, e.Bounds.Height);
             e.Cache.DrawString(e.Item.ToString(), e.Appearance.Font, e.Cache.GetSolidBrush(treeList.Appearance.FocusedCell.ForeColor), last, e.Appearance.GetStringFormat());
             e.Handled = true;
@@ -784,6 +786,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
                 g.FillRectangle(hb, new Rectangle(r.Right - 1, r.Y, 1, r.Height));
             g.FillRectangle(hb, new Rectangle(r.X, r.Y, r.Width + 1, 1));
             g.FillRectangle(hb, new Rectangle(r.X, r.Bottom - 1, r.Width + 1, 1));
+            hb.Dispose();
             e.Handled = true;
         }
 
@@ -805,7 +808,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
         private void DelimiterRepositoryItemComboBox_DrawItem(object sender, ListBoxDrawItemEventArgs e)
         {
-            if (e.State != DrawItemState.Selected) return;
+            if ((e.State & DrawItemState.Selected) == 0) return;
             DrawSelectedComboboxItem(e, tblCombineColumns);
         }
 

@@ -75,11 +75,13 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
         void FillProcessingPageInfo() {
             // The designer text of lblSingleRangeAction, "Combine data in [{0}]", serves as the
-            // format template for the source range address.
+            // format template for the source range address; Tag keeps it for the next visit.
             ActionProcess action = owner.ActionProcess;
 
             //single range
-            lblSingleRangeAction.Text = String.Format(lblSingleRangeAction.Text, adxRangeUtils.AddressLocal(action.SourceSSR.DataRange, false, false,
+            if (lblSingleRangeAction.Tag == null)
+                lblSingleRangeAction.Tag = lblSingleRangeAction.Text;
+            lblSingleRangeAction.Text = String.Format((string)lblSingleRangeAction.Tag, adxRangeUtils.AddressLocal(action.SourceSSR.DataRange, false, false,
                 adxExcelUtils.Application.ReferenceStyle, false, Type.Missing));
             lblSingleRangeKeyColumns.Text = GetFormattedCombinedColumnsList();
         }
@@ -119,8 +121,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
             // controls do.
             owner.KeyPreview = false;
             pnlActionProgress.Visible = true;
-            lblRowsCountLabel.Visible = false;
-            lblRowsCount.Visible = false;
+            lblRowsCountLabel.Visible = true;
+            lblRowsCount.Visible = true;
         }
 
         private void ActionProcess_ProcessRows(ActionProcess Sender) {

@@ -629,6 +629,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             // adjacent cells join without gaps.
             graphics.FillRectangle(hatchBrush, new Rectangle(bounds.X, bounds.Y, bounds.Width + 1, 1));
             graphics.FillRectangle(hatchBrush, new Rectangle(bounds.X, bounds.Bottom - 1, bounds.Width + 1, 1));
+            hatchBrush.Dispose();
 
             // Marking the event handled stops the tree from painting its default cell over the
             // frame.

@@ -221,7 +221,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             if (this.owner.selectedSourceRange.Range == null)
             {
                 Microsoft.Office.Interop.Excel._Worksheet worksheet = adxExcelUtils.Application.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
-                if (worksheet.ProtectContents)
+                if (worksheet != null && worksheet.ProtectContents)
                 {
                     // Version 12 and later get the Review-tab wording; earlier versions get the
                     // Tools-menu path.

@@ -73,7 +73,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 			                              adxExcelUtils.Application.ProductVersion);
 			// Each query value is escaped on its own, so the "/" in appVer stays inside the
 			// version parameter.
-			this.lblSupportPage.Links[0].LinkData = Uri.EscapeUriString(string.Format("http://www.ixnenex.com/support/index.php?addin={0}&version={1}", Uri.EscapeDataString("combinerows.net"), Uri.EscapeDataString(appVer)));
+			this.lblSupportPage.Links[0].LinkData = string.Format("http://www.ixnenex.com/support/index.php?addin={0}&version={1}", Uri.EscapeDataString("combinerows.net"), Uri.EscapeDataString(appVer));
 
 			UpdateState(info);
 			
