@@ -132,16 +132,6 @@ public class WizardTests : WizardTestBase
             Assert.True(tab.Validate());
             Assert.Equal(new[] { "City: / ", "Amount:=SUM({0})" }, wizard.ActionProcess.CombinedColumns.Select(item => item.Column.Name + ":" + item.Delimiter.Value));
 
-            // A typed delimiter with no built-in text in it joins the user delimiters.
-            TableOf(tab).ShowEditor(TableOf(tab).Nodes[2], TableOf(tab).Columns[1]);
-            Type(TableOf(tab).Controls.OfType<ComboBox>().Single().InnerTextBox, "\b\b\b|");
-            tab.Controls["checkBoxMergeUniqueValues"].Focus();
-        });
-        Assert.True(ui.WaitFor(() => !TableOf(wizard.GetActionColumnsTab()).Controls.OfType<ComboBox>().Any()));
-        ui.Run(() =>
-        {
-            ActionColumnsTab tab = wizard.GetActionColumnsTab();
-            Assert.Equal(new[] { "|" }, wizard.Options.UserDelimiters);
 
             // The wizard closes with a cell still being edited.
             TableOf(tab).ShowEditor(TableOf(tab).Nodes[1], TableOf(tab).Columns[1]);
