@@ -156,7 +156,7 @@ namespace ElsaVia.API
 			out IEnumFORMATETC newEnum);
 		}
 
-		[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("00000103-0000-0000-C000-000000000046")]
+		[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("00000105-0000-0000-C000-000000000046")]
 		internal interface IEnumSTATDATA
 		{
 			[PreserveSig]
@@ -184,10 +184,10 @@ namespace ElsaVia.API
 			void GetMoniker(
 			UInt32 dwAssign,
 			UInt32 dwWhichMoniker,
-			ref Object ppmk);
+			[MarshalAs(UnmanagedType.IUnknown)] ref Object ppmk);
 
 			void GetContainer(
-			ref Object ppContainer);
+			[MarshalAs(UnmanagedType.IUnknown)] ref Object ppContainer);
 
 			void ShowObject();
 

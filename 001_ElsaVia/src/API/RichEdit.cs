@@ -89,18 +89,18 @@ namespace ElsaVia.API
 				[MarshalAs(UnmanagedType.U4)] ObjectOptions flags);
 
 			// Insert a new OLE object into the container 
-			void InsertObject(REOBJECT lpreobject);
+			void InsertObject([In] ref REOBJECT lpreobject);
 
 			// Convert an OLE object to a new class 
-			void ConvertObject(int iob, Guid rclsidNew, string lpstrUserTypeNew);
+			void ConvertObject(int iob, ref Guid rclsidNew, [MarshalAs(UnmanagedType.LPStr)] string lpstrUserTypeNew);
 
 			// Activate an OLE object in the container 
-			void ActivateAs(Guid rclsid, Guid rclsidAs);
+			void ActivateAs(ref Guid rclsid, ref Guid rclsidAs);
 
 			// Set host container application and document object names 
 			void SetHostNames(
-				string lpstrContainerApp,
-				string lpstrContainerObj);
+				[MarshalAs(UnmanagedType.LPStr)] string lpstrContainerApp,
+				[MarshalAs(UnmanagedType.LPStr)] string lpstrContainerObj);
 
 			// Set the link availability of an OLE object 
 			void SetLinkAvailable(int iob, bool fAvailable);
@@ -112,7 +112,7 @@ namespace ElsaVia.API
 			void HandsOffStorage(int iob);
 
 			// Tell the container to save an OLE object 
-			void SaveCompleted(int iob, Object lpstg);
+			void SaveCompleted(int iob, [MarshalAs(UnmanagedType.IUnknown)] Object lpstg);
 
 			// Tell the container to close down all OLE objects 
 			void InPlaceDeactivate();
@@ -258,11 +258,12 @@ namespace ElsaVia.API
 			internal Guid clsid;              // Class ID of object
 			[MarshalAs(UnmanagedType.IUnknown)]
 			internal object poleobj;          // OLE object interface
+			[MarshalAs(UnmanagedType.IUnknown)]
 			internal object pstg;             // Associated storage interface
 			internal OLE.IOleClientSite polesite;    // Client site interface
 			internal long sizel;                    // Size of object (may be 0)
 			internal uint dvaspect;              // Display aspect to use
-			internal IntPtr dwFlags;             // Object status flags
+			internal uint dwFlags;             // Object status flags
 			internal uint dwUser;             // Dword for user's use
 		}
 	}
