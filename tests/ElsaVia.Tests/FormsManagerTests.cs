@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using ElsaVia;
 using Tests.Shared;
 using Xunit;
@@ -8,6 +9,36 @@ namespace ElsaVia.Tests
     public class FormsManagerTests
     {
         readonly UiThread ui = UiThread.Instance;
+
+        delegate IntPtr WindowProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        [DllImport("libwin32stub.so")]
+        static extern IntPtr GetWindowLongPtrW(IntPtr hWnd, int index);
+
+        [DllImport("libwin32stub.so")]
+        static extern IntPtr SetWindowLongPtrW(IntPtr hWnd, int index, IntPtr value);
+
+        [DllImport("libwin32stub.so")]
+        static extern IntPtr CallWindowProcW(IntPtr proc, IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// A host that another add-in subclasses on WM_GETMINMAXINFO, knowing nothing of ElsaVia's handover.
+        /// </summary>
+        class ForeignSubclassedHost : HostWindow
+        {
+            public WindowProc Foreign;
+
+            protected override void WndProc(ref System.Windows.Forms.Message m)
+            {
+                if (m.Msg == 0x24 && Foreign == null)
+                {
+                    IntPtr below = GetWindowLongPtrW(Handle, -4);
+                    Foreign = (h, msg, w, l) => CallWindowProcW(below, h, msg, w, l);
+                    SetWindowLongPtrW(Handle, -4, Marshal.GetFunctionPointerForDelegate(Foreign));
+                }
+                base.WndProc(ref m);
+            }
+        }
 
         [Fact]
         public void OneManagerPerProcessReownsRegisteredFormsToTheActiveHostUntilDisposed()
@@ -39,6 +70,25 @@ namespace ElsaVia.Tests
             finally
             {
                 ui.Run(() => { form.Close(); first.Close(); second.Close(); });
+            }
+        }
+
+        [Fact]
+        public void SubclassOfTheHostLeavesUnderASubclasserThatKnowsNothingOfIt()
+        {
+            ForeignSubclassedHost host = ui.Run(() => { var h = new ForeignSubclassedHost(); h.Show(); return h; });
+            IntPtr minMaxInfo = Marshal.AllocHGlobal(40);
+            try
+            {
+                IntPtr original = ui.Run(() => { FormsManager.GetInstance(); return GetWindowLongPtrW(host.Handle, -4); });
+                ui.Run(() => Win32.Send(host.Handle, 0x24, IntPtr.Zero, minMaxInfo));
+                Assert.NotNull(host.Foreign);
+                Assert.Equal(original, ui.Run(() => GetWindowLongPtrW(host.Handle, -4)));
+            }
+            finally
+            {
+                ui.Run(() => host.Close());
+                Marshal.FreeHGlobal(minMaxInfo);
             }
         }
     }

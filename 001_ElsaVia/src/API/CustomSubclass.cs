@@ -167,9 +167,15 @@ namespace ElsaVia.API
             bool cancel = false;
 
             // Handover from another instance: adopt wParam as the previous procedure and
-            // acknowledge with 99.
+            // acknowledge with 99. Our own handover, looped back by a procedure above us that
+            // forwards it, is not acknowledged, so the sender restores its saved procedure.
             if (uMsg == this.subclassMsg)
             {
+                if (wParam == this.oldWindowProc)
+                {
+                    return IntPtr.Zero;
+                }
+
                 oldWindowProc = wParam;
                 return (IntPtr)99;
             }
