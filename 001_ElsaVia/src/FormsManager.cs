@@ -180,6 +180,9 @@ using System.Linq;
                     painter = null;
                 }
                 this.disposed = true;
+                // The next GetInstance creates a new manager instead of returning this one.
+                if (instance == this)
+                    instance = null;
             }
             base.Dispose(disposing);
         }
@@ -615,24 +618,35 @@ using System.Linq;
                 IRunningObjectTable table = null;
                 // The item moniker name is fixed, so any caller looking up this name finds the
                 // same object.
-                if (WinAPI.CreateItemMoniker("!", FormsManager.monikerName, out moniker) == 0)
+                int hr = WinAPI.CreateItemMoniker("!", FormsManager.monikerName, out moniker);
+                if (hr == 0)
                 {
-                    if (WinAPI.GetRunningObjectTable(0, out table) == 0)
+                    hr = WinAPI.GetRunningObjectTable(0, out table);
+                    if (hr == 0)
                     {
                         // Flag 1 is ROTFLAGS_REGISTRATIONKEEPSALIVE, so the table keeps a strong
-                        // reference to this object.
+                        // reference to this object until Unregister revokes it.
                         this.objectId = table.Register(1, this, moniker);
                     }
                 }
+                // A failed moniker or table lookup is returned to the caller.
+                if (hr != 0)
+                    return Marshal.GetExceptionForHR(hr);
             }
             return null;
         }
         public void Unregister()
         {
             this.counter -= 1;
-            // Disposes when the count returns to zero. It must be balanced with Register calls.
+            // Revokes the table entry and disposes when the count returns to zero. It must be
+            // balanced with Register calls.
             if (this.counter == 0)
+            {
+                IRunningObjectTable table = null;
+                if ((this.objectId != 0) && (WinAPI.GetRunningObjectTable(0, out table) == 0))
+                    table.Revoke(this.objectId);
                 base.Dispose();
+            }
         }
         // Function to load the assembly into a new appDomain
         public static FormsManager LoadAssembly(out AppDomain newDomain)

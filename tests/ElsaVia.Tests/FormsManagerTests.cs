@@ -66,6 +66,11 @@ namespace ElsaVia.Tests
                 ui.Run(() => Win32.Send(second.Handle, Win32.WM_ACTIVATE, (IntPtr)1, IntPtr.Zero));
                 Assert.Null(ui.Run(() => form.Owner));
                 Assert.NotSame(manager, ui.Run(() => FormsManager.GetInstance()));
+
+                // a balanced Register and Unregister disposes the manager; the next one asked for is a new one
+                FormsManager registered = ui.Run(() => FormsManager.GetInstance());
+                ui.Run(() => { registered.Register(); registered.Unregister(); });
+                Assert.NotSame(registered, ui.Run(() => FormsManager.GetInstance()));
             }
             finally
             {
