@@ -183,9 +183,9 @@ namespace ElsaVia
 						if (hwnd == xlRangeDialog)
 						{
 							WinAPI.WINDOWPOS wp = (WinAPI.WINDOWPOS)Marshal.PtrToStructure(lParam, typeof(WinAPI.WINDOWPOS));
-							// A height of zero stops the range dialog from shrinking itself when
-							// it switches into range input.
-							wp.cy = 0;
+							// SWP_NOSIZE stops the range dialog from shrinking itself when it
+							// switches into range input; it keeps its size.
+							wp.flags |= (int)WinAPI.WindowPosition.SWP_NOSIZE;
 							Marshal.StructureToPtr(wp, lParam, false);
 						}
 						break;
@@ -444,7 +444,7 @@ namespace ElsaVia
 			rangeDialogActive = true;
 			xlAddress = string.Empty;
 			// Index -8 is GWL_HWNDPARENT: the wizard's owner is kept when the dialog opens.
-			xlMainStart = API.WinAPI.GetWindowLongCheckUnicode(wizardHandle, -8);
+			xlMainStart = API.WinAPI.GetWindowLongCheckUnicode(WizardHandle, -8);
 			if (ShowRangeDialog != null)
 			{
 				ShowRangeDialog();

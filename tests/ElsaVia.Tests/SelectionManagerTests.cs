@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
 using ElsaVia;
 using Tests.Shared;
@@ -46,6 +47,25 @@ namespace ElsaVia.Tests
             finally
             {
                 ui.Run(() => host.Close());
+            }
+        }
+
+        [Fact]
+        public void ExcelsRangeBoxKeepsItsSizeWhenMovedWhilePicking()
+        {
+            HostWindow host = ui.Run(() => { var h = new HostWindow(); h.Show(); return h; });
+            var box = new ClassControl("bosa_sdm_XL9");
+            ToolForm form = ui.Run(() => { box.SetBounds(10, 10, 120, 80); host.Controls.Add(box); return new ToolForm(); });
+            ui.Begin(() => form.ShowDialog(host, true));
+            try
+            {
+                Assert.True(ui.WaitFor(() => form.Visible));
+                ui.Run(() => Win32.SetPos(box.Handle, IntPtr.Zero, 30, 20, 120, 80, 0x14));
+                Assert.Equal(new Rectangle(30, 20, 120, 80), ui.Run(() => box.Bounds));
+            }
+            finally
+            {
+                ui.Run(() => { form.Close(); host.Close(); });
             }
         }
     }
