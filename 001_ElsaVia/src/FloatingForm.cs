@@ -387,21 +387,21 @@ namespace ElsaVia
                                     //Ignore 
                                 }
 
-                                // LParam packs screen x in the low word and y in the high word;
-                                // e.g. 0x00C80064 gives (100, 200).
+                                // LParam packs screen x in the low word and y in the high word, both
+                                // signed; e.g. 0x00C80064 gives (100, 200).
                                 int xy = msg.LParam.ToInt32();
 
                                 // A caption press arms drag-away; a press on a region edge starts
                                 // a docked resize.
                                 if (nHitTest == WinAPI.HitTestValues.HTCAPTION)
                                 {
-                                    ptStartDrag = new Point(xy & 0xFFFF, (xy >> 16) & 0xFFFF);
+                                    ptStartDrag = new Point((short)(xy & 0xFFFF), (short)((xy >> 16) & 0xFFFF));
                                 }
                                 else
                                 {
                                     if (dockRegion != null && dockRegion.CheckHitTest(nHitTest))
                                     {
-                                        ptStartResize = new Point(xy & 0xFFFF, (xy >> 16) & 0xFFFF);
+                                        ptStartResize = new Point((short)(xy & 0xFFFF), (short)((xy >> 16) & 0xFFFF));
                                         dockRegion.SetArea(this.Size);
                                         dockRegion.ShowLayout(ThisHandle);
                                         isMouseResize = true;

@@ -35,7 +35,19 @@ namespace ElsaVia.Tests
             try
             {
                 DropAt(form, new Point(work.Left + 5, work.Top + 100));
-                Assert.Equal(Rectangle.FromLTRB(work.Left - 1, work.Top - 1, work.Left + work.Width / 3 + 1, work.Bottom + 1), ui.Run(() => form.Bounds));
+                Rectangle docked = Rectangle.FromLTRB(work.Left - 1, work.Top - 1, work.Left + work.Width / 3 + 1, work.Bottom + 1);
+                Assert.Equal(docked, ui.Run(() => form.Bounds));
+
+                // the caption pressed on its first column, left of the screen, and the pointer one pixel away: no drag-away
+                ui.Run(() =>
+                {
+                    Win32.Post(form.Handle, Win32.WM_NCLBUTTONDOWN, (IntPtr)Win32.HTCAPTION, Win32.Point(work.Left - 1, work.Top + 10));
+                    Cursor.Position = new Point(work.Left, work.Top + 10);
+                    Win32.Post(form.Handle, Win32.WM_MOUSEMOVE, (IntPtr)Win32.MK_LBUTTON, IntPtr.Zero);
+                });
+                ui.Wait(100);
+                ui.Run(() => Win32.SetPos(form.Handle, IntPtr.Zero, work.Left + 20, work.Top + 20, form.Width, form.Height, 0x14));
+                Assert.Equal(docked, ui.Run(() => form.Bounds));
 
                 Point grip = new Point(work.Left + 50, work.Top + 10);
                 ui.Run(() =>
