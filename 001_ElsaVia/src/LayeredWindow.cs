@@ -92,7 +92,7 @@ namespace ElsaVia
                 IntPtr hmemdc = WinAPI.CreateCompatibleDC(hScreenDC);
 
                 IntPtr hBitmap = WinAPI.CreateCompatibleBitmap(hScreenDC, wPos.cx, wPos.cy);
-                WinAPI.SelectObject(hmemdc, hBitmap);
+                IntPtr hOld = WinAPI.SelectObject(hmemdc, hBitmap);
 
                 Graphics canvas = Graphics.FromHdc(hmemdc);
                 Draw(canvas, new Rectangle(0, 0, wPos.cx, wPos.cy));
@@ -113,9 +113,10 @@ namespace ElsaVia
                     (int)(WinAPI.SWP.SHOWWINDOW | WinAPI.SWP.NOACTIVATE |
                     WinAPI.SWP.NOREDRAW | WinAPI.SWP.NOSIZE));
 
+                WinAPI.SelectObject(hmemdc, hOld);
                 WinAPI.DeleteObject(hBitmap);
-                WinAPI.DeleteObject(hmemdc);
-                WinAPI.DeleteObject(hScreenDC);
+                WinAPI.DeleteDC(hmemdc);
+                WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hScreenDC);
             }
             else
             {
@@ -142,8 +143,8 @@ namespace ElsaVia
             // Restore the previous state
             WinAPI.SelectObject(hmemdc, hSaveState);
             // Free. 
-            WinAPI.DeleteObject(hmemdc);
-            WinAPI.DeleteObject(hScreenDC);
+            WinAPI.DeleteDC(hmemdc);
+            WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hScreenDC);
         }
 
         /// <summary>

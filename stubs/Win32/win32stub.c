@@ -470,6 +470,7 @@ static intptr_t gdiHandles = 0x6000;
 static void *new_gdi(void) { return (void *)__sync_add_and_fetch(&gdiHandles, 1); }
 
 void *CreateCompatibleDC(void *hdc) { return new_gdi(); }
+int32_t DeleteDC(void *hdc) { return 1; }
 void *CreateCompatibleBitmap(void *hdc, int32_t cx, int32_t cy) { return new_gdi(); }
 void *SelectObject(void *hdc, void *obj) { return new_gdi(); }
 int32_t DeleteObject(void *obj) { return 1; }

@@ -81,10 +81,10 @@ namespace ElsaVia.API
                 b.Dispose();
             }
 
-            if (!WinAPI.IsWindowVisible(this.ThisHandle))
+            if (!WinAPI.IsWindowVisible(this.ThisHandle) || wPos.x != this.Left || wPos.y != this.Top)
             {
-                // Shows the window without activating it, so focus stays on the form being
-                // tracked.
+                // Shows or moves the window without activating it, so focus stays on the form
+                // being tracked.
                 WinAPI.SetWindowPos(this.ThisHandle, IntPtr.Zero, wPos.x, wPos.y, wPos.cx, wPos.cy, SWP2.SHOWWINDOW | SWP2.NOACTIVATE);
             }
         }
@@ -105,8 +105,8 @@ namespace ElsaVia.API
             // The original bitmap is selected back before cleanup so the memory DC does not still
             // hold the caller's bitmap.
             WinAPI.SelectObject(hDC, hOld);
-            WinAPI.DeleteObject(hDC);
-            WinAPI.DeleteObject(hdcTmp);
+            WinAPI.DeleteDC(hDC);
+            WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hdcTmp);
         }
     }
     

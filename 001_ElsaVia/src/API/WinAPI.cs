@@ -486,6 +486,9 @@ namespace ElsaVia.API
         internal static extern IntPtr CreateCompatibleDC(IntPtr hdc);
 
         [DllImport("gdi32.dll")]
+        internal static extern bool DeleteDC(IntPtr hdc);
+
+        [DllImport("gdi32.dll")]
         internal static extern IntPtr CreateCompatibleBitmap(IntPtr hdc, int cx, int cy);
 
         [DllImport("gdi32.dll")]
