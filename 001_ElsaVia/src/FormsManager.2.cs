@@ -341,7 +341,8 @@ namespace ElsaVia
 				rcClose.Y += (rcClose.Height - maxSize.Height) / 2 + 2;
 				rcClose.Size = maxSize;
 
-				FormsManager.GetInstance().Painter.DrawImage(g, GetNormalizedImage(owner.Icon), rcClose);
+				using (Bitmap icon = GetNormalizedImage(owner.Icon))
+					FormsManager.GetInstance().Painter.DrawImage(g, icon, rcClose);
 			}
 
 			g.Dispose();
