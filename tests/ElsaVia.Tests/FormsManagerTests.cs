@@ -12,15 +12,6 @@ namespace ElsaVia.Tests
 
         delegate IntPtr WindowProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
-        [DllImport("libwin32stub.so")]
-        static extern IntPtr GetWindowLongPtrW(IntPtr hWnd, int index);
-
-        [DllImport("libwin32stub.so")]
-        static extern IntPtr SetWindowLongPtrW(IntPtr hWnd, int index, IntPtr value);
-
-        [DllImport("libwin32stub.so")]
-        static extern IntPtr CallWindowProcW(IntPtr proc, IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
-
         /// <summary>
         /// A host that another add-in subclasses on WM_GETMINMAXINFO, knowing nothing of ElsaVia's handover.
         /// </summary>
@@ -32,9 +23,9 @@ namespace ElsaVia.Tests
             {
                 if (m.Msg == 0x24 && Foreign == null)
                 {
-                    IntPtr below = GetWindowLongPtrW(Handle, -4);
-                    Foreign = (h, msg, w, l) => CallWindowProcW(below, h, msg, w, l);
-                    SetWindowLongPtrW(Handle, -4, Marshal.GetFunctionPointerForDelegate(Foreign));
+                    IntPtr below = Win32.GetLongPtr(Handle, -4);
+                    Foreign = (h, msg, w, l) => Win32.CallProc(below, h, msg, w, l);
+                    Win32.SetLongPtr(Handle, -4, Marshal.GetFunctionPointerForDelegate(Foreign));
                 }
                 base.WndProc(ref m);
             }
@@ -85,10 +76,10 @@ namespace ElsaVia.Tests
             IntPtr minMaxInfo = Marshal.AllocHGlobal(40);
             try
             {
-                IntPtr original = ui.Run(() => { FormsManager.GetInstance(); return GetWindowLongPtrW(host.Handle, -4); });
+                IntPtr original = ui.Run(() => { FormsManager.GetInstance(); return Win32.GetLongPtr(host.Handle, -4); });
                 ui.Run(() => Win32.Send(host.Handle, 0x24, IntPtr.Zero, minMaxInfo));
                 Assert.NotNull(host.Foreign);
-                Assert.Equal(original, ui.Run(() => GetWindowLongPtrW(host.Handle, -4)));
+                Assert.Equal(original, ui.Run(() => Win32.GetLongPtr(host.Handle, -4)));
             }
             finally
             {

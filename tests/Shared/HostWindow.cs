@@ -71,6 +71,15 @@ namespace Tests.Shared
         [DllImport("libwin32stub.so", EntryPoint = "IsWindow")]
         public static extern bool IsWindow(IntPtr hWnd);
 
+        [DllImport("libwin32stub.so", EntryPoint = "GetWindowLongPtrW")]
+        public static extern IntPtr GetLongPtr(IntPtr hWnd, int index);
+
+        [DllImport("libwin32stub.so", EntryPoint = "SetWindowLongPtrW")]
+        public static extern IntPtr SetLongPtr(IntPtr hWnd, int index, IntPtr value);
+
+        [DllImport("libwin32stub.so", EntryPoint = "CallWindowProcW")]
+        public static extern IntPtr CallProc(IntPtr proc, IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
         public static IntPtr Point(int x, int y)
         {
             return (IntPtr)((y << 16) | (x & 0xFFFF));
