@@ -96,13 +96,13 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             int MaxKeyCol, MaxKeyColWithTrim;
             if ((int)adxExcelUtils.Application.appVersion >= 12)
             {
-                MaxKeyCol = 400;
-                MaxKeyColWithTrim = 200;
+                MaxKeyCol = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2007;
+                MaxKeyColWithTrim = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2007;
             }
             else
             {
-                MaxKeyCol = 80;
-                MaxKeyColWithTrim = 40;
+                MaxKeyCol = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2003;
+                MaxKeyColWithTrim = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2003;
             }
 
             int MaxAllowedKeyCols = (Options.IgnoreExtraSpaces) ? MaxKeyColWithTrim : MaxKeyCol;
@@ -637,7 +637,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
                         focusedControl = null;
 						if (adxRangeUtils.HasQueryTable(ActionProcess.SourceSSR.BaseRange))
 							if (adxExcelUtils.Application.appVersion == ExcelVersion.Excel2003)
-								if (adxExcelUtils.Application.Build < 8000) // expiry day - 16 Apr 2009 (http://technet.microsoft.com/en-us/excel/security/ee691831.aspx)
+								if (adxExcelUtils.Application.Build < Consts.QUERYTABLE_WARNING_EXCEL2003_AFTER_SP2_HOTFIX_BUILD) // expiry day - 16 Apr 2009 (http://technet.microsoft.com/en-us/excel/security/ee691831.aspx)
 									throw new EAdxExcelAddinWarning("Your worksheet contains a Query Table.\nFor correct work with Query Table data please update your Microsoft Excel.\nSelect Help -> Check for Updates from the Excel menu.");
                     }
                     else if (e.PrevPage == tsKeyColumns)

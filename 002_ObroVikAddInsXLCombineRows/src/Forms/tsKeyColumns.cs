@@ -838,12 +838,12 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             // them.
             if (((int)adxExcelUtils.Application.appVersion) >= 12)
             {
-                keyColumnsLimit = 400;
-                keyColumnsLimitIgnoringSpaces = 200;
+                keyColumnsLimit = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2007;
+                keyColumnsLimitIgnoringSpaces = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2007;
             } else
             {
-                keyColumnsLimit = 80;
-                keyColumnsLimitIgnoringSpaces = 40;
+                keyColumnsLimit = Consts.DRE_MAX_KEYCOLUMNS_COUNT_XL2003;
+                keyColumnsLimitIgnoringSpaces = Consts.DRE_MAX_KEYCOLUMNS_IGNORE_SPACES_COUNT_XL2003;
             }
 
 
