@@ -51,27 +51,27 @@ namespace ObroVik.AddIns.XLCombineRows
 		{
 			add
 			{
-				Action<object, bool> r2;
-				Action<object, bool> r1 = this.checkedChanged;
+				Action<object, bool> previous;
+				Action<object, bool> current = this.checkedChanged;
 				do
 				{
-					r2 = r1;
-					Action<object, bool> r3 = (Action<object, bool>)System.Delegate.Combine(r2, value);
-					r1 = System.Threading.Interlocked.CompareExchange<Action<object, bool>>(ref this.checkedChanged, r3, r2);
+					previous = current;
+					Action<object, bool> updated = (Action<object, bool>)System.Delegate.Combine(previous, value);
+					current = System.Threading.Interlocked.CompareExchange<Action<object, bool>>(ref this.checkedChanged, updated, previous);
 
-				} while ((System.Object)r1 != (System.Object)r2);
+				} while ((System.Object)current != (System.Object)previous);
 			}
 			remove
 			{
-				Action<object, bool> r2;
-				Action<object, bool> r1 = this.checkedChanged;
+				Action<object, bool> previous;
+				Action<object, bool> current = this.checkedChanged;
 				do
 				{
-					r2 = r1;
-					Action<object, bool> r3 = (Action<object, bool>)System.Delegate.Remove(r2, value);
-					r1 = System.Threading.Interlocked.CompareExchange<Action<object, bool>>(ref this.checkedChanged, r3, r2);
+					previous = current;
+					Action<object, bool> updated = (Action<object, bool>)System.Delegate.Remove(previous, value);
+					current = System.Threading.Interlocked.CompareExchange<Action<object, bool>>(ref this.checkedChanged, updated, previous);
 
-				} while ((System.Object)r1 != (System.Object)r2);
+				} while ((System.Object)current != (System.Object)previous);
 			}
 		}
 

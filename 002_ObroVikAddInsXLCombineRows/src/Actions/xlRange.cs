@@ -94,27 +94,27 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
 		{
 			add
 			{
-				AfterFillColumnNamesDelegate n2;
-				AfterFillColumnNamesDelegate n1 = afterFillColumnNames;
+				AfterFillColumnNamesDelegate previous;
+				AfterFillColumnNamesDelegate current = afterFillColumnNames;
 				do
 				{
-					n2 = n1;
-					AfterFillColumnNamesDelegate n3 = (AfterFillColumnNamesDelegate)System.Delegate.Combine(n2, value);
-					n1 = System.Threading.Interlocked.CompareExchange<AfterFillColumnNamesDelegate>(ref afterFillColumnNames, n3, n2);
+					previous = current;
+					AfterFillColumnNamesDelegate updated = (AfterFillColumnNamesDelegate)System.Delegate.Combine(previous, value);
+					current = System.Threading.Interlocked.CompareExchange<AfterFillColumnNamesDelegate>(ref afterFillColumnNames, updated, previous);
 
-				} while ((System.Object)n1 != (System.Object)n2);
+				} while ((System.Object)current != (System.Object)previous);
 			}
 			remove
 			{
-				AfterFillColumnNamesDelegate n2;
-				AfterFillColumnNamesDelegate n1 = afterFillColumnNames;
+				AfterFillColumnNamesDelegate previous;
+				AfterFillColumnNamesDelegate current = afterFillColumnNames;
 				do
 				{
-					n2 = n1;
-					AfterFillColumnNamesDelegate n3 = (AfterFillColumnNamesDelegate)System.Delegate.Remove(n2, value);
-					n1 = System.Threading.Interlocked.CompareExchange<AfterFillColumnNamesDelegate>(ref afterFillColumnNames, n3, n2);
+					previous = current;
+					AfterFillColumnNamesDelegate updated = (AfterFillColumnNamesDelegate)System.Delegate.Remove(previous, value);
+					current = System.Threading.Interlocked.CompareExchange<AfterFillColumnNamesDelegate>(ref afterFillColumnNames, updated, previous);
 
-				} while ((System.Object)n1 != (System.Object)n2);
+				} while ((System.Object)current != (System.Object)previous);
 			}
 		}
 		#endregion
