@@ -48,7 +48,7 @@ namespace ObroVik.AddIns.XLCombineRows
 		protected void UpdateControls()
 		{
 			Rectangle rc = this.ClientRectangle;
-			int Corrrect = 0;
+			int toolTipOffset = 0;
 			if (this.advControl.Parent != null)
 			{
 				int AdvControlWidth = this.advControl.Width;
@@ -67,17 +67,17 @@ namespace ObroVik.AddIns.XLCombineRows
 				}
 				// The tooltip sits past the caption with a 4 px gap. It shifts only when the
 				// caption control is attached.
-				Corrrect = AdvControlWidth + 4;
+				toolTipOffset = AdvControlWidth + 4;
 			}
 			if (this.toolTip != null)
 			{
 				if (alignLeft)
 				{
-					this.toolTip.Location = new Point(rc.Left + Corrrect, (rc.Height - this.toolTip.Height) / 2);
+					this.toolTip.Location = new Point(rc.Left + toolTipOffset, (rc.Height - this.toolTip.Height) / 2);
 				}
 				else
 				{
-					this.toolTip.Location = new Point(rc.Right - this.toolTip.Width - Corrrect - 2, (rc.Height - this.toolTip.Height) / 2);
+					this.toolTip.Location = new Point(rc.Right - this.toolTip.Width - toolTipOffset - 2, (rc.Height - this.toolTip.Height) / 2);
 				}
 			}
 		}
