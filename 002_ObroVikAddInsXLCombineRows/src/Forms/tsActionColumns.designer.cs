@@ -488,9 +488,9 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
                 if (hi.HitInfoType == DevExpress.XtraTreeList.HitInfoType.Column && hi.Column == colCombineColumnChecked) {
                     var clickedColumn = hi.Column;
                     var curInfo = new DevExpress.XtraTreeList.ViewInfo.TreeListCellToolTipInfo(hi.Node, hi.Column, null);
-                    string allCheckedTooltip = "Tick this checkbox to select all columns.";
+                    string selectAllTooltip = "Tick this checkbox to select all columns.";
                     bool isAllChecked = IsAllChecked(clickedColumn.TreeList.Nodes, clickedColumn);
-                    string curInfoTooltip = isAllChecked ? "Clear this checkbox to unselect all columns." : allCheckedTooltip;
+                    string curInfoTooltip = isAllChecked ? "Clear this checkbox to unselect all columns." : selectAllTooltip;
                     e.Info = new ToolTipControlInfo(curInfo, curInfoTooltip);
                 }
             }
@@ -539,8 +539,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
                 var clickedColumn = hi.Column;
                 var curColumnInfo = tl.ViewInfo.ColumnsInfo[hi.Column];
                 Point headerCheckEditLocationOffset = owner.headerCheckEditLocationOffset;
-                Rectangle CheckBoxLocation = new Rectangle(curColumnInfo.Bounds.Left + 3 + headerCheckEditLocationOffset.X, curColumnInfo.Bounds.Top + 3 + headerCheckEditLocationOffset.Y, 12, 12);
-                if (CheckBoxLocation.Contains(pt)) {
+                Rectangle checkBoxBounds = new Rectangle(curColumnInfo.Bounds.Left + 3 + headerCheckEditLocationOffset.X, curColumnInfo.Bounds.Top + 3 + headerCheckEditLocationOffset.Y, 12, 12);
+                if (checkBoxBounds.Contains(pt)) {
                     EmbeddedCheckBoxChecked(clickedColumn);
                 }
             }
@@ -633,13 +633,13 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
         }
         private void CombinedColumnsTable_Validate() {
             ActionProcess ap = owner.ActionProcess;
-            int cc = 0;
-            object delObj;
+            int checkedCount = 0;
+            object delimiterValue;
             foreach (TreeListNode node in tblCombineColumns.Nodes) {
                 if (node.Visible && (bool)node[colCombineColumnChecked]) {
-                    cc++;
-                    delObj = node.GetValue(colCombineColumnDelimiter);
-                    if (delObj == null || (delObj is string && String.IsNullOrEmpty((string)delObj)))
+                    checkedCount++;
+                    delimiterValue = node.GetValue(colCombineColumnDelimiter);
+                    if (delimiterValue == null || (delimiterValue is string && String.IsNullOrEmpty((string)delimiterValue)))
                     {
                         node.Selected = true;
                         node.TreeList.FocusedNode = node;
@@ -648,7 +648,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
                     }
                 }
             }
-            if (cc < 1) {
+            if (checkedCount < 1) {
                 throw new EAdxExcelAddinWarning("You must select at least one column from the Table.");
             }
             ap.SourceSSR.CombinedColumns.Clear();
@@ -695,10 +695,9 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
         private void ActionColumnsTitleLabel_MouseMove(object sender, MouseEventArgs e)
         {
-            var me = (MouseEventArgs)e;
             LabelControlViewInfo vi = (LabelControlViewInfo)ActionColumnsTitleLabel.GetViewInfo();
 
-            ActionColumnsTitleLabel.ShowToolTips = vi.ImageBounds.Contains(me.Location);
+            ActionColumnsTitleLabel.ShowToolTips = vi.ImageBounds.Contains(e.Location);
         }
 
         private void cbMergeNonEmptyValues_CheckedChanged(object sender, EventArgs e)
@@ -766,8 +765,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
                 return;
             using (var brush = new SolidBrush(treeList.Appearance.FocusedCell.BackColor))
                 e.Cache.FillRectangle(brush, e.Bounds);
-            Rectangle last = new Rectangle(2, e.Bounds.Top, e.Bounds.Width - 4, e.Bounds.Height);
-            e.Cache.DrawString(e.Item.ToString(), e.Appearance.Font, e.Cache.GetSolidBrush(treeList.Appearance.FocusedCell.ForeColor), last, e.Appearance.GetStringFormat());
+            Rectangle textBounds = new Rectangle(2, e.Bounds.Top, e.Bounds.Width - 4, e.Bounds.Height);
+            e.Cache.DrawString(e.Item.ToString(), e.Appearance.Font, e.Cache.GetSolidBrush(treeList.Appearance.FocusedCell.ForeColor), textBounds, e.Appearance.GetStringFormat());
             e.Handled = true;
         }
 
