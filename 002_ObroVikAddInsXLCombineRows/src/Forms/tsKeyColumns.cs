@@ -504,11 +504,10 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         private void KeyColumnsTitleLabel_MouseMove(object sender, MouseEventArgs e)
         {
-            MouseEventArgs evt = e;
             LabelControlViewInfo info = this.KeyColumnsTitleLabel.GetViewInfo() as LabelControlViewInfo;
             // The tooltip shows only while the pointer is over the label's image. Entering or
             // leaving the label always turns it off.
-            this.KeyColumnsTitleLabel.ShowToolTips = ((Rectangle)info.ImageBounds).Contains(evt.Location);
+            this.KeyColumnsTitleLabel.ShowToolTips = info.ImageBounds.Contains(e.Location);
         }
 
         private void KeyColumnsTitleLabel_MouseLeave(object sender, System.EventArgs e)
@@ -672,10 +671,10 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             info.EditValue = Checked;
             info.Bounds = r;
             info.CalcViewInfo(g);
-            ControlGraphicsInfoArgs args1 = new ControlGraphicsInfoArgs(info, new GraphicsCache(g), r);
-            painter.Draw(args1);
+            ControlGraphicsInfoArgs drawArgs = new ControlGraphicsInfoArgs(info, new GraphicsCache(g), r);
+            painter.Draw(drawArgs);
             // Only the cache created here is disposed; the Graphics belongs to the paint event.
-            args1.Cache.Dispose();
+            drawArgs.Cache.Dispose();
         }
 
         private void tblKeyColumnsSSR_MouseUp(object sender, MouseEventArgs e)
@@ -736,11 +735,11 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
                     if (info.Column == this.CheckboxColumnSSR)
                     {
                         TreeListColumn column = info.Column;
-                        object o = new TreeListCellToolTipInfo(info.Node, info.Column, null);
+                        object cellInfo = new TreeListCellToolTipInfo(info.Node, info.Column, null);
                         // The tooltip wording follows the current all-checked state, matching what
                         // a click on the header box would do.
                         string tooltip = IsAllChecked(column.TreeList.Nodes, column) ? "Clear this checkbox to unselect all columns.": "Tick this checkbox to select all columns."; 
-                        e.Info = new ToolTipControlInfo(o, tooltip);
+                        e.Info = new ToolTipControlInfo(cellInfo, tooltip);
                         return;
                     }
                 }
