@@ -392,7 +392,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 			Excel.Workbooks books = null;
 			books = ObroVik.AddIns.Common.XL.adxExcelUtils.Application.Workbooks;
 			
-			Excel.Sheets w = null;
+			Excel.Sheets sheets = null;
 
 			DevExpress.XtraTreeList.Nodes.TreeListNode tlniBook = null;
 			DevExpress.XtraTreeList.Nodes.TreeListNode tlniSheet = null;
@@ -406,16 +406,16 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 				for (int bi = 1; bi <= books.Count; bi++)
 				{
 					wbBook = (Excel.Workbook)books[bi];
-					w = wbBook.Worksheets;
+					sheets = wbBook.Worksheets;
 					try
 					{
 						tlniBook = ATree.AppendNode(new object[] { wbBook.Name }, -1);
 
 						tlniBook.ImageIndex = crwWizard.WorkbookImageIndex;
 						tlniBook.SelectImageIndex = crwWizard.WorkbookImageIndex;
-						for (int wi = 1; wi <= w.Count; wi++)
+						for (int wi = 1; wi <= sheets.Count; wi++)
 						{
-							oWs = w[wi];
+							oWs = sheets[wi];
 							wsSheet = oWs as Excel.Worksheet;
 							
 
@@ -445,8 +445,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 					}
 					finally
 					{
-						adxUtils.ReleaseComObject(w);
-						w = null;
+						adxUtils.ReleaseComObject(sheets);
+						sheets = null;
 						adxUtils.ReleaseComObject(wbBook);
 						wbBook = null;
 					}
