@@ -136,7 +136,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
                     }
                 }
 
-                var oRange = (Excel.Range)null;
+                Excel.Range oRange = null;
                 int iCnt = 0;
 
                 int iFirstRowDelta = 1;
@@ -319,8 +319,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
                 // Picking a delimiter on an unchecked row also checks that row. A null pick leaves
                 // it unchecked.
-                var register = (e.Value != null) && (!(bool)node.GetValue(colCombineColumnChecked));
-                if (register)
+                var checkRow = (e.Value != null) && (!(bool)node.GetValue(colCombineColumnChecked));
+                if (checkRow)
                 {
                     CombinedColumnsTable_SetChecked(node, true);
                     CombinedColumnsTable_RefreshItemsCountLabels();
