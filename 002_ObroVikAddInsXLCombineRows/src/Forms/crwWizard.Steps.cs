@@ -603,8 +603,8 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
 
         private void pcMain_SelectedPageChanging(object sender, DevExpress.XtraTab.TabPageChangingEventArgs e)
         {
-            bool myForware = e.Page.TabIndex > e.PrevPage.TabIndex;
-            if (!myForware)
+            bool isForward = e.Page.TabIndex > e.PrevPage.TabIndex;
+            if (!isForward)
                 return;
 
             Control focusedControl = null;
