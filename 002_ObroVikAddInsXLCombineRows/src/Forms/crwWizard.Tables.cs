@@ -108,7 +108,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             lblRowsCount.Visible = true;
         }
 
-        private void Source_AfterFillColumnNames(object Obj, bool AOnlyRefreshText)
+        private void Source_AfterFillColumnNames(object sender, bool AOnlyRefreshText)
         {
             tblKeyColumns_Populate(AOnlyRefreshText);
             CombinedColumnsTable_Populate(AOnlyRefreshText);

@@ -7,5 +7,5 @@ namespace XLCombineRows.Actions
     /// <summary>
     /// Callback raised after column names are filled; both arguments come from the raiser.
     /// </summary>
-    public delegate void AfterFillColumnNamesDelegate(Object Obj, Boolean AOnlyRefreshText);
+    public delegate void AfterFillColumnNamesDelegate(Object sender, Boolean AOnlyRefreshText);
 }
