@@ -117,15 +117,15 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
 		/// <summary>
 		/// Find the column by column name (case is ignored)
 		/// </summary>
-		/// <param name="index">the name of the column to find</param>
+		/// <param name="columnName">the name of the column to find</param>
 		/// <returns>Column found</returns>
-		public xlColumnListItem this[string index]
+		public xlColumnListItem this[string columnName]
 		{
 			get
 			{
 				// Returns the first match ignoring case in the current culture, or null when none
 				// matches.
-				return this.list.Find(item => item.ColumnName.Equals(index, StringComparison.CurrentCultureIgnoreCase));
+				return this.list.Find(item => item.ColumnName.Equals(columnName, StringComparison.CurrentCultureIgnoreCase));
 			}
 		}
 
