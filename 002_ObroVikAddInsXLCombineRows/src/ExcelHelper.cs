@@ -211,7 +211,7 @@ namespace ObroVik.AddIns.XLCombineRows
                     for (int i = 1; i <= workbooks.Count; i++)
                     {
                         if (callback != null)
-                            callback((_Workbook)(workbooks[i]));
+                            callback(workbooks[i]);
                     }
                 }
                 Marshal.ReleaseComObject(workbooks);
