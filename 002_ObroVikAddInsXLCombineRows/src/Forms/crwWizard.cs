@@ -405,7 +405,7 @@ namespace ObroVik.AddIns.XLCombineRows.Forms {
 
 				for (int bi = 1; bi <= books.Count; bi++)
 				{
-					wbBook = (Excel.Workbook)books[bi];
+					wbBook = books[bi];
 					sheets = wbBook.Worksheets;
 					try
 					{
