@@ -359,21 +359,21 @@ namespace ObroVik.AddIns.XLCombineRows
                         Range r2 = columns2[colID, Missing.Value] as Range;
                         if (r2 != null)
                         {
-                            Range column2 = xlApp.Union(r2, column1);
-                            if (column2 != null)
+                            Range bothColumns = xlApp.Union(r2, column1);
+                            if (bothColumns != null)
                             {
                                 object start = r2.Cells[1, Missing.Value];
                                 // Union plus a comparison cell that is range2's first cell lets
                                 // RowDifferences flag cells in both columns that differ from that
                                 // value.
-                                Range diff = column2.RowDifferences(start);
+                                Range diff = bothColumns.RowDifferences(start);
                                 if (diff != null)
                                 {
                                     callback(diff);
                                     Marshal.ReleaseComObject(diff);
                                 }
                                 Marshal.ReleaseComObject(start);
-                                Marshal.ReleaseComObject(column2);
+                                Marshal.ReleaseComObject(bothColumns);
                             }
                             Marshal.ReleaseComObject(r2);
                         }
@@ -456,12 +456,12 @@ namespace ObroVik.AddIns.XLCombineRows
             {
                 for (int i = 1; i <= cols.Count; i++)
                 {
-                    Range c1 = cols[i, Missing.Value] as Range;
-                    if (c1 != null)
+                    Range column = cols[i, Missing.Value] as Range;
+                    if (column != null)
                     {
-                        bool breakIter = action(c1, i);
+                        bool breakIter = action(column, i);
 
-                        Marshal.ReleaseComObject(c1);
+                        Marshal.ReleaseComObject(column);
 
                         if (breakIter)
                             break;
@@ -482,13 +482,13 @@ namespace ObroVik.AddIns.XLCombineRows
             {
                 for (int j = 1; j <= columns.Count; j++)
                 {
-                    Range r1 = range.Cells[1, j] as Range;
-                    if (r1 != null)
+                    Range cell = range.Cells[1, j] as Range;
+                    if (cell != null)
                     {
                         bool breakIter = false;
                         if (action != null)
-                            breakIter = action(r1, j);
-                        Marshal.ReleaseComObject(r1);
+                            breakIter = action(cell, j);
+                        Marshal.ReleaseComObject(cell);
 
                         if (breakIter)
                             break;
@@ -505,13 +505,13 @@ namespace ObroVik.AddIns.XLCombineRows
         internal static string GetColumnName(Range column)
         {
             string res = string.Empty;
-            Range r1 = column.Cells[1, 1] as Range;
-            if (r1 != null)
+            Range topCell = column.Cells[1, 1] as Range;
+            if (topCell != null)
             {
-                object val = r1.get_Value(Missing.Value);
+                object val = topCell.get_Value(Missing.Value);
                 if (val != null)
                     res = val.ToString();
-                Marshal.ReleaseComObject(r1);
+                Marshal.ReleaseComObject(topCell);
             }
             return res;
         }
