@@ -415,19 +415,19 @@ namespace ObroVik.AddIns.XLCombineRows.Forms
             // text scales with it.
             if (WinAPI.GetSystemDpi >= 144)
             {
-                KeyColumnsTitleLabel.Appearance.Image = (Image)TooltipRes.Tooltip_Info_16x23;
+                KeyColumnsTitleLabel.Appearance.Image = TooltipRes.Tooltip_Info_16x23;
             }
             else if (WinAPI.GetSystemDpi >= 120)
             {
-                KeyColumnsTitleLabel.Appearance.Image = (Image)TooltipRes.Tooltip_Info_16x20;
+                KeyColumnsTitleLabel.Appearance.Image = TooltipRes.Tooltip_Info_16x20;
             }
             else
             {
-                KeyColumnsTitleLabel.Appearance.Image = (Image)TooltipRes.Tooltip_Info_16x16;
+                KeyColumnsTitleLabel.Appearance.Image = TooltipRes.Tooltip_Info_16x16;
             }
-            tipKeyColumnsTitle.Appearance.Image = (Image)TooltipRes.Combine_key_records;
+            tipKeyColumnsTitle.Appearance.Image = TooltipRes.Combine_key_records;
             tipKeyColumnsTitle.Appearance.Options.UseImage = true;
-            tipKeyColumnsTitle.Image = (Image)TooltipRes.Combine_key_records;
+            tipKeyColumnsTitle.Image = TooltipRes.Combine_key_records;
             sctKeyColumnsTitle.Items.Add(tipKeyColumnsTitle);
             KeyColumnsTitleLabel.SuperTip = sctKeyColumnsTitle;
             #endregion   
