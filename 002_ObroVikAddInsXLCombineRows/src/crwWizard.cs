@@ -412,7 +412,7 @@ using Excel = Microsoft.Office.Interop.Excel;
               , theErr.Message
               , strings.ProductNameShort);
         }
-        else if (theErr is EAdxExcelUtilsException eaeUtilsErr && eaeUtilsErr.ErrorCode == 3)
+        else if (theErr is EAdxExcelUtilsException eaeUtilsErr && eaeUtilsErr.ErrorCode == EAdxExcelUtilsException.InvalidRange)
           Messages.ShowWarning(AddinImages.combine_rows_all_16_64, Templates.Localization.messages.WarningSelectValidRange, strings.ProductNameShort);
         else
           throw;
@@ -686,7 +686,7 @@ using Excel = Microsoft.Office.Interop.Excel;
         theSheet = (Excel.Worksheet)ObroVik.AddIns.XL.adxExcelUtils.Application.ActiveSheet;
         // Excel versions from 12 upward get a different protected-sheet message from older ones.
         if (theSheet.ProtectContents)
-          throw new EAdxExcelAddinWarning((int)adxExcelUtils.Application.appVersion >= 12 ? Templates.Localization.messages.ProtectedSheet : Templates.Localization.messages.ProtectedSheetExcel2000);
+          throw new EAdxExcelAddinWarning(adxExcelUtils.Application.appVersion >= ExcelVersion.adxExcelVersion12 ? Templates.Localization.messages.ProtectedSheet : Templates.Localization.messages.ProtectedSheetExcel2000);
 
         try
         {
