@@ -154,7 +154,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         stringBuilder.AppendFormat("{0}", keyCell.AddressR1C1(false, false, false, firstFormulaCell));
                         // A trailing tab is added only when there is one key column, so its length
                         // check matches GetKeyValueSeparatorsCount.
-                        stringBuilder.Append(keyColumnList.Count == 1 || counter < keyColumnList.Count ? string.Format("&\"{0}\"", "\t") : string.Empty);
+                        stringBuilder.Append(keyColumnList.Count == 1 || counter < keyColumnList.Count ? string.Format("&\"{0}\"", Consts.KEYCOLUMN_SEPARATOR) : string.Empty);
                     }
                     finally
                     {
@@ -755,7 +755,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     }
                     // On older Excel versions a one-cell copy followed by clearing cut-copy mode
                     // is used to reset the clipboard state.
-                    if ((int)adxExcelUtils.Application.appVersion < (int)ExcelVersion.adxExcelVersion14)
+                    if (adxExcelUtils.Application.appVersion < ExcelVersion.adxExcelVersion14)
                     {
                         (sourceRange.Cells[1, 1] as Excel.Range).Copy(System.Type.Missing);
                         adxExcelUtils.Application.CutCopyMode = false;
