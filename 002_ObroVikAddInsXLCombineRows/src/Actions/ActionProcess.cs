@@ -282,8 +282,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 Excel.Range insertRange = null;
                 Excel.Range resultSortRange = null;
                 Excel.Range sortedRowNumColumnRange = null;
-                Excel.Range concatRange = null;
-                Excel.Range rowNumColumnRange = null;
+                Excel.Range groupColumnRange = null;
+                Excel.Range keyColumnRange = null;
                 adxExcelRowBlocks concatBlocks = null;
                 int rangeRowCount;
                 string concatFormulaR1C1 = null;
@@ -333,8 +333,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                             insertRange = adxExcelUtils.Application.Intersect(dataRange.EntireRow, insertRange.EntireColumn);
                             resultSortRange = insertRange;
                             sortedRowNumColumnRange = resultSortRange.Columns[SOURCE_TEMP_COLUMNS_ROWNUM_COLUMN_INDEX, System.Type.Missing] as Excel.Range;
-                            concatRange = resultSortRange.Columns[SOURCE_TEMP_COLUMNS_FORMULA_RANGE_INDEX, System.Type.Missing] as Excel.Range;
-                            rowNumColumnRange = resultSortRange.Columns[SOURCE_TEMP_COLUMNS_KEY_COLUMN_INDEX, System.Type.Missing] as Excel.Range;
+                            groupColumnRange = resultSortRange.Columns[SOURCE_TEMP_COLUMNS_FORMULA_RANGE_INDEX, System.Type.Missing] as Excel.Range;
+                            keyColumnRange = resultSortRange.Columns[SOURCE_TEMP_COLUMNS_KEY_COLUMN_INDEX, System.Type.Missing] as Excel.Range;
                         }
                         catch (System.Exception error)
                         {
@@ -361,25 +361,25 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     e.UpdatePosition();
                     if (e.Cancel) return;
                     if (_actionProcess.CancelProcessing()) return;
-                    concatFormulaR1C1 = _actionProcess.CreateConcatenationFormulaR1C1(dataRange, rowNumColumnRange, _actionProcess.KeyColumns);
+                    concatFormulaR1C1 = _actionProcess.CreateConcatenationFormulaR1C1(dataRange, keyColumnRange, _actionProcess.KeyColumns);
                     displayAlerts = adxExcelUtils.Application.DisplayAlerts;
                     adxExcelUtils.Application.DisplayAlerts = false;
-                    concatValueBlocks = new adxExcelRowBlocks(rowNumColumnRange, MAX_BLOCK_ROWS_COUNT);
-                    Excel.Range cell = null;
+                    concatValueBlocks = new adxExcelRowBlocks(keyColumnRange, MAX_BLOCK_ROWS_COUNT);
+                    Excel.Range keyBlock = null;
                     for (int blockIndex = concatValueBlocks.LowerBound; blockIndex <= concatValueBlocks.UpperBound; blockIndex++)
                     {
-                        cell = concatValueBlocks[blockIndex];
-                        adxRangeUtils.set_FormulaR1C1(cell, concatFormulaR1C1);
+                        keyBlock = concatValueBlocks[blockIndex];
+                        adxRangeUtils.set_FormulaR1C1(keyBlock, concatFormulaR1C1);
                         if (_actionProcess.CancelProcessing()) return;
                         if (e.Cancel) return;
 
                         // The formulas are turned into constants so that the later sort moves
                         // fixed text and not relative references.
-                        adxRangeUtils.RangeValueToConst(cell);
+                        adxRangeUtils.RangeValueToConst(keyBlock);
                         if (_actionProcess.CancelProcessing()) return;
                         if (e.Cancel) return;
-                        Common.adxUtils.ReleaseComObject(cell);
-                        cell = null;
+                        Common.adxUtils.ReleaseComObject(keyBlock);
+                        keyBlock = null;
                         _actionProcess.DoStep();
                         e.UpdatePosition();
                         if (_actionProcess.CancelProcessing()) return;
@@ -430,11 +430,11 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     e.UpdatePosition();
                     if (_actionProcess.CancelProcessing()) return;
                     if (e.Cancel) return;
-                    (concatRange.Cells[1, 1] as Excel.Range).set_Value(System.Type.Missing,
+                    (groupColumnRange.Cells[1, 1] as Excel.Range).set_Value(System.Type.Missing,
                         CellValue.GetValue(sortedRowNumColumnRange.Cells[1, 1] as Excel.Range));
                     int formulaRangeFirstRowIndex = 2;
                     Excel.Range formulaCell = null;
-                    formulaCell = concatRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range;
+                    formulaCell = groupColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range;
                     string concatRangeFormula = string.Empty;
                     int formulaVersionPadding = 0;
                     if (adxExcelUtils.Application.appVersion == ExcelVersion.adxExcelVersion12)
@@ -450,8 +450,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         // separator count plus one extra character on one Excel version.
                         concatRangeFormula = string.Format(
                             "=IF(OR(TYPE(IF(({0}<>{1})+(LEN({0})={3}),1))<>4,ISNONTEXT({0})),{2},\"\")",
-                            (rowNumColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
-                            (rowNumColumnRange.Cells[formulaRangeFirstRowIndex - 1, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
+                            (keyColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
+                            (keyColumnRange.Cells[formulaRangeFirstRowIndex - 1, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
                             (sortedRowNumColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
                             _actionProcess.GetKeyValueSeparatorsCount(_actionProcess.KeyColumns) + formulaVersionPadding
                         );
@@ -460,19 +460,19 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     {
                         concatRangeFormula = string.Format(
                             "=IF(OR(TYPE(IF({0}<>{1},1))<>4,ISNONTEXT({0})),{2},\"\")",
-                            (rowNumColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
-                            (rowNumColumnRange.Cells[formulaRangeFirstRowIndex - 1, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
+                            (keyColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
+                            (keyColumnRange.Cells[formulaRangeFirstRowIndex - 1, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell),
                             (sortedRowNumColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).AddressR1C1(false, false, false, formulaCell)
                         );
                     }
                     Common.adxUtils.ReleaseComObject(formulaCell);
                     formulaCell = null;
-                    Excel.Range concatRangeResize = (concatRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).get_Resize(concatRange.Rows.Count - (formulaRangeFirstRowIndex - 1), concatRange.Columns.Count);
-                    adxExcelRowBlocks concatFormulaValueBlocks = new adxExcelRowBlocks(concatRangeResize, MAX_BLOCK_ROWS_COUNT);
+                    Excel.Range groupColumnRangeResize = (groupColumnRange.Cells[formulaRangeFirstRowIndex, 1] as Excel.Range).get_Resize(groupColumnRange.Rows.Count - (formulaRangeFirstRowIndex - 1), groupColumnRange.Columns.Count);
+                    adxExcelRowBlocks groupFormulaValueBlocks = new adxExcelRowBlocks(groupColumnRangeResize, MAX_BLOCK_ROWS_COUNT);
                     Excel.Range valueBlock = null;
-                    for (int blockIndex = concatFormulaValueBlocks.LowerBound; blockIndex <= concatFormulaValueBlocks.UpperBound; blockIndex++)
+                    for (int blockIndex = groupFormulaValueBlocks.LowerBound; blockIndex <= groupFormulaValueBlocks.UpperBound; blockIndex++)
                     {
-                        valueBlock = concatFormulaValueBlocks[blockIndex];
+                        valueBlock = groupFormulaValueBlocks[blockIndex];
                         adxRangeUtils.set_FormulaR1C1(valueBlock, concatRangeFormula);
                         if (e.Cancel) return;
                         if (_actionProcess.CancelProcessing()) return;
@@ -485,7 +485,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         if (e.Cancel) return;
                         if (_actionProcess.CancelProcessing()) return;
                     }
-                    Common.adxUtils.ReleaseComObject(concatRangeResize);
+                    Common.adxUtils.ReleaseComObject(groupColumnRangeResize);
                     #endregion
 
 
@@ -500,11 +500,11 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         resultRowNumArray[j1] = (int)(double)rowNumValueArray[i1, rowNumValueArray.GetLowerBound(1)];
                     }
                     rowNumValueArray = null;
-                    object[,] textValueArray = (object[,])(CellValue.GetValue(concatRange));
-                    lowBound = textValueArray.GetLowerBound(0);
-                    highBound = textValueArray.GetUpperBound(0);
-                    colGroupIndex = textValueArray.GetLowerBound(1);
-                    rowNumResultIndexOffset = resultRowNumArray.GetLowerBound(0) - textValueArray.GetLowerBound(0);
+                    object[,] groupValueArray = (object[,])(CellValue.GetValue(groupColumnRange));
+                    lowBound = groupValueArray.GetLowerBound(0);
+                    highBound = groupValueArray.GetUpperBound(0);
+                    colGroupIndex = groupValueArray.GetLowerBound(1);
+                    rowNumResultIndexOffset = resultRowNumArray.GetLowerBound(0) - groupValueArray.GetLowerBound(0);
                     RowGroup currentGroup = new RowGroup();
                     int i = lowBound;
                     while (i <= highBound)
@@ -512,14 +512,14 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         // A cell in the first temp column holds the original row number of the
                         // first row of a new key. Anything that isn't a double is treated as row
                         // 0.
-                        currentGroup.GroupRowIndex = textValueArray[i, colGroupIndex] is double ? (int)(double)textValueArray[i, colGroupIndex] : 0;
+                        currentGroup.GroupRowIndex = groupValueArray[i, colGroupIndex] is double ? (int)(double)groupValueArray[i, colGroupIndex] : 0;
                         currentGroup.LowerIndex = i;
                         currentGroup.UpperIndex = currentGroup.LowerIndex;
                         i++;
                         // A group is the run of rows from one numbered cell down to the next. The
                         // blank cells under a number are rows whose key text matched the row
                         // above, so they join that group.
-                        while (i <= highBound && textValueArray[i, colGroupIndex] == null)
+                        while (i <= highBound && groupValueArray[i, colGroupIndex] == null)
                         {
                             currentGroup.UpperIndex = i;
                             i++;
@@ -547,7 +547,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     }
                     _actionProcess.ActionResult.UniqueRowsCount = _actionProcess.ActionResult.OriginalRowsCount - _actionProcess.ActionResult.DuplicateRowsCount;
                     _actionProcess.ActionResult.ResultRange = sourceRange.get_Offset(0, System.Type.Missing);
-                    rowNumColumnRange.Clear();
+                    keyColumnRange.Clear();
                     if (_actionProcess.ActionResult.DuplicateRowsCount > 0)
                     {
                         List<string> combinedTemporaryList = new List<string>();
@@ -676,7 +676,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         {
                             Excel.Range listRange = null;
                             object listObject = dataRange.GetListObject();
-                            adxListObjectUtils.Resize(listObject, adxListObjectUtils.GetListRowsCount(listObject), adxListObjectUtils.GetListColumnsCount(listObject) + concatRange.Columns.Count);
+                            adxListObjectUtils.Resize(listObject, adxListObjectUtils.GetListRowsCount(listObject), adxListObjectUtils.GetListColumnsCount(listObject) + groupColumnRange.Columns.Count);
                             listRange = adxListObjectUtils.Get_Range(listObject);
                             _actionProcess.DataChanged = true;
                             if (_actionProcess.CancelProcessing()) return;
@@ -685,7 +685,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                             // moves the group markers along with the data. The sort key is the
                             // group column, where blanks sort last.
                             listRange.Sort(
-                                concatRange.Cells[1, 1] as Excel.Range, //	Field Name: sort field.
+                                groupColumnRange.Cells[1, 1] as Excel.Range, //	Field Name: sort field.
                                 Excel.XlSortOrder.xlAscending, //	Sort Order:
                                 System.Type.Missing, //	Field Name: another sort field.
                                 System.Type.Missing, //	Type: 
@@ -712,12 +712,12 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         else
                         {
                             Excel.Range allCellsRange = null;
-                            allCellsRange = adxExcelUtils.Application.Union(dataRange, concatRange);
+                            allCellsRange = adxExcelUtils.Application.Union(dataRange, groupColumnRange);
                             _actionProcess.DataChanged = true;
                             if (!allCellsRange.IsSingleCellRange() && allCellsRange.Rows.Count > 1)
                             {
                                 allCellsRange.Sort(
-                                    concatRange.Cells[1, 1] as Excel.Range, //	Field Name: sort field.
+                                    groupColumnRange.Cells[1, 1] as Excel.Range, //	Field Name: sort field.
                                     Excel.XlSortOrder.xlAscending, //	Sort Order:
                                     System.Type.Missing, //	Field Name: another sort field.
                                     System.Type.Missing, //	Type: 
@@ -743,7 +743,7 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                         }
                         // The blank group cells that remain mark rows that were merged into their
                         // group's first row. Those data rows are cleared.
-                        Excel.Range rowNumCells = adxRangeUtils.SpecialCells(concatRange, Excel.XlCellType.xlCellTypeBlanks, Excel.XlSpecialCellsValue.xlNumbers);
+                        Excel.Range rowNumCells = adxRangeUtils.SpecialCells(groupColumnRange, Excel.XlCellType.xlCellTypeBlanks, Excel.XlSpecialCellsValue.xlNumbers);
                         if (rowNumCells != null)
                         {
                             Excel.Range rowNumRowsEntireRange = adxExcelUtils.Application.Intersect(rowNumCells.EntireRow, dataRange);
@@ -822,8 +822,8 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     }
                     Common.adxUtils.ReleaseComObject(insertRange); insertRange = null;
                     Common.adxUtils.ReleaseComObject(resultSortRange); resultSortRange = null;
-                    Common.adxUtils.ReleaseComObject(rowNumColumnRange); rowNumColumnRange = null;
-                    Common.adxUtils.ReleaseComObject(concatRange); concatRange = null;
+                    Common.adxUtils.ReleaseComObject(keyColumnRange); keyColumnRange = null;
+                    Common.adxUtils.ReleaseComObject(groupColumnRange); groupColumnRange = null;
                     Common.adxUtils.ReleaseComObject(sortedRowNumColumnRange); sortedRowNumColumnRange = null;
                     if (dataRange != null) Common.adxUtils.ReleaseComObject(dataRange); dataRange = null;
                     if (sourceRange != null) Common.adxUtils.ReleaseComObject(sourceRange); sourceRange = null;
