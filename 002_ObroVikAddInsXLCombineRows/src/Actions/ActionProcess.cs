@@ -563,12 +563,6 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                             if (_actionProcess.CancelProcessing()) return;
                             if (e.Cancel) return;
                             Excel.Range currentColumn = (Excel.Range)(dataRange.Columns[combinedColumnsItem.Column.Index, System.Type.Missing]);
-                            string delim;
-                            if (combinedColumnsItem.Delimiter.IsAgregateFunction == false)
-                            {
-                                delim = combinedColumnsItem.Delimiter.Value;
-                            }
-                            string listSeperator = adxExcelUtils.Application.excelApp.get_International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlListSeparator).ToString();
                             string decimalSeperator = adxExcelUtils.Application.excelApp.get_International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlDecimalSeparator).ToString();
                             foreach (RowGroup groupedRows in duplicateRowsGroups)
                             {
