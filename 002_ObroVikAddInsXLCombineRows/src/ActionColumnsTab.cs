@@ -38,7 +38,7 @@ namespace ObroVik.AddIns.XLCombineRows
 		#endregion
 
 		#region Constructors
-		public ActionColumnsTab(crwWizard wizard) : base(true, 3, 3)
+		public ActionColumnsTab(crwWizard wizard) : base(true, 3, Consts.WizardStepsCount)
 		{
 			this.owner = wizard;
 			this.ID = 3;

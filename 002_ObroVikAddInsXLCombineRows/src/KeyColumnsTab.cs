@@ -18,7 +18,7 @@ namespace ObroVik.AddIns.XLCombineRows
 		private crwWizard owner;
 
 		#region Constructors
-		public KeyColumnsTab(crwWizard wizard) : base(true, 2, 3)
+		public KeyColumnsTab(crwWizard wizard) : base(true, 2, Consts.WizardStepsCount)
 		{
 			this.owner = wizard;
 			this.ID = 2;

@@ -25,7 +25,7 @@ namespace ObroVik.AddIns.XLCombineRows
 		public ObroVik.AddIns.AdxControls.TextBox textBoxRange;
 
 		public SelectTableTab(crwWizard wizard)
-			: base(true, 1, 3)
+			: base(true, 1, Consts.WizardStepsCount)
 		{
 			this.owner = wizard;
 			this.ID = 1;

@@ -316,7 +316,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
       // The step count is passed as 3 even though the finish tab has ID 4, so the progress step
       // shows a number past the count.
-      Text = ui.CaptionWizard + " - " + string.Format(ui.CaptionStep, activeTab.ID, 3);
+      Text = ui.CaptionWizard + " - " + string.Format(ui.CaptionStep, activeTab.ID, Consts.WizardStepsCount);
     }
     #endregion
 
