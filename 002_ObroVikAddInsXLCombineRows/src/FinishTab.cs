@@ -104,7 +104,7 @@ namespace ObroVik.AddIns.XLCombineRows
             for (int iItem = 0; iItem < combinedColumns.Count; iItem++)
             {
                 // At most seven columns are listed (indexes 0 to 6).
-                if (iItem > 6)
+                if (iItem >= crwWizard.MAX_SHOWED_KEY_COLUMNS_COUNT)
                     break;
 
                 formattedList.Add(String.Format("     {0}. {1}",
@@ -116,7 +116,7 @@ namespace ObroVik.AddIns.XLCombineRows
             // With more than seven columns, the last two of the seven lines are replaced: the
             // sixth with an ellipsis and the seventh with the total count. For example, 10 columns
             // give items 1 to 5, then "…", then the total line.
-            if (combinedColumns.Count > 7)
+            if (combinedColumns.Count > crwWizard.MAX_SHOWED_KEY_COLUMNS_COUNT)
             {
                 formattedList[formattedList.Count - 2] = "         …";
                 formattedList[formattedList.Count - 1] = String.Format(messages.msgTotalKeyColumnsInfoLineFormat,
