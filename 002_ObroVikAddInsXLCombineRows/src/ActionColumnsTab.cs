@@ -182,7 +182,7 @@ namespace ObroVik.AddIns.XLCombineRows
 
             // The typed text keeps the localized space symbol for display, while the value gets
             // real spaces. Example: a symbol between two dashes becomes "- -".
-            return new ValueDelimiter(delimiter.ToString().Replace(Templates.Localization.ui.SymbolSpace, " "),
+            return new ValueDelimiter(delimiter.Replace(Templates.Localization.ui.SymbolSpace, " "),
                 delimiter,
                 0, isUserDelimiter, false);
 		}
@@ -276,7 +276,7 @@ namespace ObroVik.AddIns.XLCombineRows
                 // appended. Built-ins occupy the indexes before Consts.ValueDelimiters.Count, so
                 // that index is always the oldest custom item. Example: with 18 items and 10
                 // built-ins, index 10 is removed and the list stays at 18.
-                if (list.Count > 17 && Consts.ValueDelimiters.Count < list.Count)
+                if (list.Count > Consts.TOTAL_DELIMITERS_COUNT && Consts.ValueDelimiters.Count < list.Count)
                     list.RemoveAt(Consts.ValueDelimiters.Count );
                 value.IsUserDefined = true;
                 list.Add(value);
@@ -628,10 +628,10 @@ namespace ObroVik.AddIns.XLCombineRows
 				{
 					comboBox.Tag = new ValueDelimiter("\n",
                         ObroVik.AddIns.Templates.Localization.ui.SymbolNewLine,
-						4, false, false);
+						(int)ValueDelimiterKind.vdkNewline, false, false);
 					comboBox.Value = new ValueDelimiter("\n",
                         ObroVik.AddIns.Templates.Localization.ui.SymbolNewLine,
-						4, false, false);
+						(int)ValueDelimiterKind.vdkNewline, false, false);
 					e.Handled = true;
 					e.SuppressKeyPress = true;
 				}
