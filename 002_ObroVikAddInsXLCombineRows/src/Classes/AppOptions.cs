@@ -82,7 +82,6 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
             // The stored string is the delimiter's Text (Save writes LastDelimiter.Text), and so is
             // the fallback default.
             string lastDelimiter = adxRegSettings.RegGetStringValue(AddinManager.OptionsKey, "LastDelimiter2", Defaults.LastDelimiter.Text);
-            string lastDelimiterText = lastDelimiter;
 
             this.UserDelimiters = adxRegSettings.RegGetStringsValue(AddinManager.OptionsKey, "UserDelimiters2", null); 
                 
@@ -105,7 +104,7 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
 
             // An unknown text becomes a plain user delimiter whose Value and Text are both the
             // stored string, with order index 0 and no aggregate flag.
-            this.LastDelimiter = new ValueDelimiter(lastDelimiter, lastDelimiterText, 0);
+            this.LastDelimiter = new ValueDelimiter(lastDelimiter, lastDelimiter, 0);
         }
 
         public void Save()
