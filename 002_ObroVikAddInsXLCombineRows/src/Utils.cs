@@ -39,9 +39,9 @@ namespace ObroVik.AddIns.XLCombineRows
 			Size extent = Size.Empty;
 			// The HDC must be released before the Graphics object is used again, so measuring and
 			// release stay paired.
-			IntPtr dc1 = graphics.GetHdc();
-			Utils.GetTextExtentPoint32(dc1, text, text.Length, out extent);
-			graphics.ReleaseHdc(dc1);
+			IntPtr hdc = graphics.GetHdc();
+			Utils.GetTextExtentPoint32(hdc, text, text.Length, out extent);
+			graphics.ReleaseHdc(hdc);
 			textSize = extent;
 			return extent;
 		}
