@@ -45,18 +45,18 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                 if (adxRangeUtils.HasListObject(aRange))
                 {
                     object listObj = null;
-                    Range r = null;
+                    Range listRange = null;
                     try
                     {
                         listObj = adxRangeUtils.GetListObject(aRange);
-                        r = adxListObjectUtils.Get_Range(listObj);
-                        ObroVik.AddIns.XL.adxRangeUtils.RangeSelect(r);
+                        listRange = adxListObjectUtils.Get_Range(listObj);
+                        ObroVik.AddIns.XL.adxRangeUtils.RangeSelect(listRange);
                     }
                     finally
                     {
-                        if (r != null)
-                            ObroVik.AddIns.Common.adxUtils.ReleaseComObject(r);
-                        r = null;
+                        if (listRange != null)
+                            ObroVik.AddIns.Common.adxUtils.ReleaseComObject(listRange);
+                        listRange = null;
 
                         if (listObj != null)
                             ObroVik.AddIns.Common.adxUtils.ReleaseComObject(listObj);
