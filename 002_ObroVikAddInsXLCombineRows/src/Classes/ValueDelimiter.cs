@@ -44,14 +44,14 @@ namespace ObroVik.AddIns.XLCombineRows.Classes
             _sb.Length = 0;
             // The flag is set after the first value, so the delimiter is never written before the
             // first item.
-            bool first = false;
+            bool hasPrevious = false;
 
             foreach (string value in values)
             {
-                if (first)
+                if (hasPrevious)
                     _sb.Append(IsAgregateFunction ? userFunctionDavaDelimiter : this.Value);
                 _sb.Append(value);
-                first = true;
+                hasPrevious = true;
             }
 
             string str = _sb.ToString();
