@@ -268,8 +268,8 @@ namespace ObroVik.AddIns.XLCombineRows
             }
             // Duplicates are detected by display text, ignoring case, so "X" and "x" count as the
             // same delimiter and the second is not added.
-            var v = value.Text.ToLowerInvariant();
-            if (!stringList.Contains(v))
+            var text = value.Text.ToLowerInvariant();
+            if (!stringList.Contains(text))
             {
                 // Caps the list at about 18 entries. Once it holds more than 17 items and at least
                 // one custom entry, the first custom item is dropped before the new one is
@@ -325,10 +325,10 @@ namespace ObroVik.AddIns.XLCombineRows
                     var item = node.GetValue(tableColumnDelimiter);
 					// Free text typed into a cell arrives as a plain string and becomes a
 					// user-defined delimiter whose value has real spaces for the space symbol.
-					var dels = item is ValueDelimiter ? item as ValueDelimiter : new ValueDelimiter(item.ToString().Replace(Templates.Localization.ui.SymbolSpace, " "), item.ToString(),comboBoxDelimiters.Items.Count, true, false);
+					var delimiter = item is ValueDelimiter ? item as ValueDelimiter : new ValueDelimiter(item.ToString().Replace(Templates.Localization.ui.SymbolSpace, " "), item.ToString(),comboBoxDelimiters.Items.Count, true, false);
                     action.CombinedColumns.Add(new CombinedColumnsItem(
                         node.Tag as ColumnData,
-						dels));
+						delimiter));
                 }
 			}
 
