@@ -493,11 +493,11 @@ namespace ObroVik.AddIns.XLCombineRows.Actions
                     resultRowNumArray = null;
                     object[,] rowNumValueArray = (object[,])(CellValue.GetValue(sortedRowNumColumnRange));
                     resultRowNumArray = new int[rowNumValueArray.GetLength(0)];
-                    for (int i1 = rowNumValueArray.GetLowerBound(0), j1 = resultRowNumArray.GetLowerBound(0); i1 <= rowNumValueArray.GetUpperBound(0); i1++, j1++)
+                    for (int valueIndex = rowNumValueArray.GetLowerBound(0), resultIndex = resultRowNumArray.GetLowerBound(0); valueIndex <= rowNumValueArray.GetUpperBound(0); valueIndex++, resultIndex++)
                     {
                         // Sorted row numbers come back from the sheet as doubles, so each is
                         // unboxed as double before it is truncated to int.
-                        resultRowNumArray[j1] = (int)(double)rowNumValueArray[i1, rowNumValueArray.GetLowerBound(1)];
+                        resultRowNumArray[resultIndex] = (int)(double)rowNumValueArray[valueIndex, rowNumValueArray.GetLowerBound(1)];
                     }
                     rowNumValueArray = null;
                     object[,] groupValueArray = (object[,])(CellValue.GetValue(groupColumnRange));
