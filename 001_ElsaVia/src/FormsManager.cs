@@ -47,7 +47,7 @@ using System.Linq;
         /// Lease renewal interval in seconds, returned by Renewal while the instance is not
         /// disposed.
         /// </summary>
-        private int LifeTimeSecound = 300;
+        private int lifeTimeSeconds = 300;
         private static string monikerName = "ipc://FormsManagerRemoteClass";
 
         private bool disposed = false;
@@ -58,7 +58,7 @@ using System.Linq;
         private CustomHook messageHook;
         private CustomHook wndProcHook;
         private CustomSubclass subclass;
-        private OBDELIXRegions _regions;
+        private OBDELIXRegions regions;
         private OfficeHostVersion hostVersion = OfficeHostVersion.v2013;
         private OfficeTheme themeIndex = OfficeTheme.White;
 
@@ -74,8 +74,8 @@ using System.Linq;
         // Callbacks
         public event Action<bool, Message> GetMessageHookHandler;
 
-        internal OBDELIXRegions Regions { get { return this._regions; } }
-        internal void RecreateRegions() { this._regions = new OBDELIXRegions(); }
+        internal OBDELIXRegions Regions { get { return this.regions; } }
+        internal void RecreateRegions() { this.regions = new OBDELIXRegions(); }
         public OfficeTheme ThemeIndex
         {
             get { return this.themeIndex; }
@@ -201,14 +201,14 @@ using System.Linq;
             {
                 // A GetMessage hook sees posted messages. This includes the thread messages posted
                 // with a zero window handle by UpdateShadow and UpdateHostPosition.
-                messageHook = new CustomHook((int)WinAPI.CustomHookCodes.CustomGetMessage);
+                messageHook = new CustomHook(Integers.WH_GETMESSAGE);
                 messageHook.OnCallback += new CustomHookHandler(this.OnMessageHookCallback);
             }
             if (wndProcHook == null)
             {
-                // A CallWndProcRet hook sees sent messages after the target has processed them.
-                // The synchronous service commands are answered here.
-                wndProcHook = new CustomHook((int)WinAPI.CustomHookCodes.CustomCallWndProcRet);
+                // A CallWndProc hook sees sent messages before the target processes them, still
+                // inside SendMessage. The synchronous service commands are answered here.
+                wndProcHook = new CustomHook(Integers.WH_CALLWNDPROC);
                 wndProcHook.OnCallback += new CustomHookHandler(OnWndProcHookCallback);
             }
             if (subclass == null)
@@ -217,12 +217,12 @@ using System.Linq;
                 subclass.OnCallWndProc += new WinAPI.CustomWndProc(OnSubclassCallWndProc);
                 subclass.OnCallRetWndProc += new WinAPI.CustomWndProc(OnSubclassRetWndProc);
             }
-            if (this._regions == null)
-                this._regions = new OBDELIXRegions();
+            if (this.regions == null)
+                this.regions = new OBDELIXRegions();
             if (receiver == null)
             {
                 // Hidden window that exists only as a target for service commands. Its own window
-                // procedure ignores them, and the CallWndProcRet hook fills in the reply.
+                // procedure ignores them, and the CallWndProc hook fills in the reply.
                 receiver = new NativeWindow();
                 CreateParams cp = new CreateParams();
                 cp.Parent = WinAPI.GetDesktopWindow();
@@ -259,7 +259,6 @@ using System.Linq;
         /// </summary>
         internal bool CheckRegionExists(IntPtr monitorHandle, FloatingDock dock)
         {
-            bool exists = false;
             CheckRegionExistsParam param = new CheckRegionExistsParam();
             param.MonitorHandle = monitorHandle;
             param.Dock = dock;
@@ -268,9 +267,8 @@ using System.Linq;
             Marshal.StructureToPtr(param, lParam, false);
             ServiceMessages.msgUserCommand.SendMessage(receiver.Handle, (IntPtr)Commands.CheckRegionExists, lParam);
             param = (CheckRegionExistsParam)Marshal.PtrToStructure(lParam, typeof(CheckRegionExistsParam));
-            exists = param.Exists;
             Marshal.FreeHGlobal(lParam);
-            return exists;
+            return param.Exists;
         }
         internal void CheckRegionExists(IntPtr lParam)
         {
@@ -468,18 +466,18 @@ using System.Linq;
         }
         private Int32 OnWndProcHookCallback(IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            WinAPI.CWPSTRUCT sTruct = (WinAPI.CWPSTRUCT)Marshal.PtrToStructure(lParam, typeof(WinAPI.CWPSTRUCT));
-            switch (sTruct.message)
+            WinAPI.CWPSTRUCT cwp = (WinAPI.CWPSTRUCT)Marshal.PtrToStructure(lParam, typeof(WinAPI.CWPSTRUCT));
+            switch (cwp.message)
             {
                 case WM_SIZE: // restored, minimized or maximized host
                     // Values 0 to 2 are restored, minimized and maximized. Larger values report
                     // changes in other windows and are ignored.
-                    if (sTruct.wParam.ToInt32() <= SIZE_MAXIMIZED)
+                    if (cwp.wParam.ToInt32() <= SIZE_MAXIMIZED)
                     {
-                        if (WinAPI.GetWindowClassName(sTruct.hWnd) == "XLMAIN")
+                        if (WinAPI.GetWindowClassName(cwp.hWnd) == "XLMAIN")
                         {
-                            if (WinAPI.IsWindowVisible(sTruct.hWnd))
-                                UpdateShadow(sTruct.hWnd, true);
+                            if (WinAPI.IsWindowVisible(cwp.hWnd))
+                                UpdateShadow(cwp.hWnd, true);
                         }
                     }
                     break;
@@ -487,76 +485,76 @@ using System.Linq;
                     // A non-zero low word means this window is being activated. Otherwise lParam
                     // is the window gaining activation, which may be zero or a non-host window;
                     // the setter then falls back.
-                    if ((sTruct.wParam.ToInt32() & 0xFFFF) > 0)
-                        ActiveWindow = sTruct.hWnd;
+                    if ((cwp.wParam.ToInt32() & 0xFFFF) > 0)
+                        ActiveWindow = cwp.hWnd;
                     else
-                        ActiveWindow = sTruct.lParam;
+                        ActiveWindow = cwp.lParam;
                     break;
                 case WM_ACTIVATEAPP:
                     // Only app activation is tracked. On deactivation the current active window is
                     // kept.
-                    if (sTruct.wParam != IntPtr.Zero)
+                    if (cwp.wParam != IntPtr.Zero)
                         ActiveWindow = WinAPI.GetActiveWindow();
                     break;
                 case WM_GETMINMAXINFO: // catch subclass handle
                     // Attach the subclass only when the window does not already answer
                     // CheckIsSubclass with ResultOK. This avoids subclassing the same window
                     // twice.
-                    if ((WinAPI.GetWindowClassName(sTruct.hWnd) == "XLMAIN") && (subclass != null)
-                        && (ServiceMessages.msgUserCommand.SendMessage(sTruct.hWnd, (IntPtr)Commands.CheckIsSubclass, IntPtr.Zero) != ServiceMessages.ResultOK))
-                        subclass.Handle = sTruct.hWnd;
+                    if ((WinAPI.GetWindowClassName(cwp.hWnd) == "XLMAIN") && (subclass != null)
+                        && (ServiceMessages.msgUserCommand.SendMessage(cwp.hWnd, (IntPtr)Commands.CheckIsSubclass, IntPtr.Zero) != ServiceMessages.ResultOK))
+                        subclass.Handle = cwp.hWnd;
                     break;
                 case WM_DISPLAYCHANGE: // recreate regions
                     RecreateRegions();
                     break;
                 case WM_WINDOWPOSCHANGING: // catch showwindow, ownerwindow add/remove from collection
-                    var info = (WinAPI.WINDOWPOS)Marshal.PtrToStructure(sTruct.lParam, typeof(WinAPI.WINDOWPOS));
+                    var info = (WinAPI.WINDOWPOS)Marshal.PtrToStructure(cwp.lParam, typeof(WinAPI.WINDOWPOS));
                     bool shown = ((info.flags & (int)WinAPI.WindowPosition.SWP_SHOWWINDOW) > 0);
                     bool hidden = ((info.flags & (int)WinAPI.WindowPosition.SWP_HIDEWINDOW) > 0);
                     // Only show and hide transitions of XLMAIN windows change the host collection.
-                    if (!(hidden | shown) || (WinAPI.GetWindowClassName(sTruct.hWnd) != "XLMAIN"))
+                    if (!(hidden | shown) || (WinAPI.GetWindowClassName(cwp.hWnd) != "XLMAIN"))
                         break;
                     // A show that also changes the frame is skipped, so frame refreshes do not
                     // re-add a host or trigger a reposition.
                     if (shown && ((info.flags & (int)WinAPI.WindowPosition.SWP_FRAMECHANGED) == 0))
                     {
-                        hostCollection.AddHost(sTruct.hWnd, true);
-                        UpdateHostPosition(sTruct.hWnd, true);
+                        hostCollection.SetHostVisible(cwp.hWnd, true);
+                        UpdateHostPosition(cwp.hWnd, true);
                     }
                     if (hidden)
                     { // set zero owner
                         // Forms of a hidden host lose their owner until activation or ResetOwner
                         // assigns a new one.
                         foreach (var form in floatingForms)
-                            if (form.OwnerHandle == sTruct.hWnd)
+                            if (form.OwnerHandle == cwp.hWnd)
                                 form.OwnerHandle = IntPtr.Zero;
                         // remove from collection
-                        hostCollection.AddHost(sTruct.hWnd, false);
+                        hostCollection.SetHostVisible(cwp.hWnd, false);
                     }
                     break;
                 case WM_NCACTIVATE:
-                    if (((sTruct.wParam.ToInt32() & 0xFFFF) > 0) && (WinAPI.GetWindowClassName(sTruct.hWnd) == "XLMAIN"))
-                        ActiveWindow = sTruct.hWnd;
+                    if (((cwp.wParam.ToInt32() & 0xFFFF) > 0) && (WinAPI.GetWindowClassName(cwp.hWnd) == "XLMAIN"))
+                        ActiveWindow = cwp.hWnd;
                     break;
                 case WM_PARENTNOTIFY: // activate on mouse click in a child window
-                    if (sTruct.wParam.ToInt32() == WM_LBUTTONDOWN)
-                        ActiveWindow = sTruct.hWnd;
+                    if (cwp.wParam.ToInt32() == WM_LBUTTONDOWN)
+                        ActiveWindow = cwp.hWnd;
                     break;
             }
             // Synchronous service commands from the internal wrappers. Their replies are written
             // into the lParam block before SendMessage returns.
-            if (sTruct.message == ServiceMessages.msgUserCommand)
+            if (cwp.message == ServiceMessages.msgUserCommand)
             { // service messages
-                switch ((int)sTruct.wParam)
+                switch ((int)cwp.wParam)
                 {
                     case Commands.SendMaxRect:
-                        GetHostMaximizeRect(sTruct.lParam);
+                        GetHostMaximizeRect(cwp.lParam);
                         break;
                     case Commands.SendRegionReservedArea:
-                        GetRegionReservedArea(sTruct.lParam);
+                        GetRegionReservedArea(cwp.lParam);
                         break;
                     case Commands.CheckRegionExists:
-                        CheckRegionExists(sTruct.lParam);
+                        CheckRegionExists(cwp.lParam);
                         break;
                 }
             }
@@ -584,7 +582,7 @@ using System.Linq;
                 info.ptMaxSize.Y = rect.Height();
                 Marshal.StructureToPtr(info, lParam, false);
                 // The subclass handle is cleared after one adjustment. A later WM_GETMINMAXINFO
-                // seen by the CallWndProcRet hook attaches it again.
+                // seen by the CallWndProc hook attaches it again.
                 if (subclass != null)
                     subclass.Handle = IntPtr.Zero;
             } // service messages
@@ -603,7 +601,7 @@ using System.Linq;
         {
             // Once disposed, a zero renewal lets the remoting lease expire.
             if (!this.disposed)
-                return TimeSpan.FromSeconds(LifeTimeSecound);
+                return TimeSpan.FromSeconds(lifeTimeSeconds);
             else
                 return TimeSpan.Zero;
         }

@@ -30,7 +30,7 @@ using ElsaVia.API;
                 WinAPI.GetWindowThreadProcessId(hwnd, out pwID);
                 if ((pID == pwID) && (WinAPI.GetWindowClassName(hwnd) == "XLMAIN") && (WinAPI.IsWindowVisible(hwnd)))
                 {
-                    this.AddHost(hwnd, true);
+                    this.SetHostVisible(hwnd, true);
                 }
                 return true;
             }, IntPtr.Zero);
@@ -61,7 +61,7 @@ using ElsaVia.API;
         /// Adds a handle when visible is true and removes it when false. Duplicates are never
         /// stored, and removing an unknown handle does nothing.
         /// </summary>
-        internal void AddHost(IntPtr hwnd, bool visible)
+        internal void SetHostVisible(IntPtr hwnd, bool visible)
         {
             var host = this.FirstOrDefault(h => h.Handle == hwnd);
             if (visible)

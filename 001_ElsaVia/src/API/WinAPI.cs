@@ -268,16 +268,6 @@ namespace ElsaVia.API
             WS_EX_LAYERED = 0x00080000
         }
 
-        /// <summary>
-        /// Hook types. FormsManager reads the hook's lParam as CWPSTRUCT, which is what
-        /// WH_CALLWNDPROC (4) passes.
-        /// </summary>
-        internal enum CustomHookCodes
-        {
-            CustomGetMessage = 3,
-            CustomCallWndProcRet = 4
-        }
-
         internal enum UpdateLayeredWindowFlags
         {
             ULW_ALPHA = 2
