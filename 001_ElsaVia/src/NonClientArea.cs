@@ -233,7 +233,7 @@ namespace ElsaVia
 		{
 			var p = FormsManager.GetInstance().Painter;
 
-			WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+			WinAPI.WINDOWINFO wInfo;
 			WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 
 			var rcWindow = wInfo.rcWindow;
@@ -312,21 +312,19 @@ namespace ElsaVia
 			Rectangle rcClose = ncClose.Bounds;
 			g.Clear(Color.White);
 
-			var sm = g.SmoothingMode;
-
 			p.DrawWindowBorder(g, new Rectangle(Point.Empty, rcWindow.Size), rcClient);
 
 			p.DrawButton(g, rcClose, Painter.SkinPartKind.CloseButton, ncClose.State);
 
-			rcClose = ncCaption.Bounds;
-			rcClose.Y += 2;
-			p.DrawText(g, rcClose, owner.Text, Painter.ButtonState.isUp, 
+			Rectangle rcCaption = ncCaption.Bounds;
+			rcCaption.Y += 2;
+			p.DrawText(g, rcCaption, owner.Text, Painter.ButtonState.isUp, 
 				owner.Font, owner.ForeColor, bgColor, 
 				TextFormatFlags.VerticalCenter | TextFormatFlags.WordEllipsis);
 
 			if (owner != null && owner.ShowIcon)
 			{
-				rcClose = ncIcon.Bounds;
+				Rectangle rcIcon = ncIcon.Bounds;
 
 				Size maxSize = new Size(16, 16);
 				// Icon size grows 4 pixels per 24 DPI step, from 16 at 96 DPI to 32 at 192 DPI.
@@ -337,12 +335,12 @@ namespace ElsaVia
 				else maxSize = new Size(16, 16);
 
 				// Centers the icon in its slot; the extra 2 matches the caption text offset.
-				rcClose.X += (rcClose.Width - maxSize.Width) / 2;
-				rcClose.Y += (rcClose.Height - maxSize.Height) / 2 + 2;
-				rcClose.Size = maxSize;
+				rcIcon.X += (rcIcon.Width - maxSize.Width) / 2;
+				rcIcon.Y += (rcIcon.Height - maxSize.Height) / 2 + 2;
+				rcIcon.Size = maxSize;
 
 				using (Bitmap icon = GetNormalizedImage(owner.Icon))
-					FormsManager.GetInstance().Painter.DrawImage(g, icon, rcClose);
+					FormsManager.GetInstance().Painter.DrawImage(g, icon, rcIcon);
 			}
 
 			g.Dispose();
@@ -407,7 +405,7 @@ namespace ElsaVia
 			// Custom hit testing applies only to flat windows.
 			if (!owner.Flat) return;
 
-			WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+			WinAPI.WINDOWINFO wInfo;
 			WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 
 			var rw = wInfo.rcWindow.ToRectangle();
@@ -416,7 +414,7 @@ namespace ElsaVia
 			// The low and high words of lParam are signed screen coordinates; shifting left then
 			// right by 16 sign-extends x, so points on a monitor left of the primary one stay
 			// negative.
-			Point pt = new Point((int)(IntPtr)m.LParam << 16 >> 16, (int)(IntPtr)m.LParam >> 16);
+			Point pt = new Point((int)m.LParam << 16 >> 16, (int)m.LParam >> 16);
 
 			// Points inside the client area are left unhandled, so the default hit test applies
 			// there.
@@ -536,9 +534,9 @@ namespace ElsaVia
 
 		void OnMouseDown(ref Message m, ref bool handled)
 		{
-			Point ptScreen = new Point((int)(IntPtr)m.LParam << 16 >> 16, (int)(IntPtr)m.LParam >> 16);
+			Point ptScreen = new Point((int)m.LParam << 16 >> 16, (int)m.LParam >> 16);
 
-			WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+			WinAPI.WINDOWINFO wInfo;
 			WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 
 			ptScreen.Offset(-wInfo.rcWindow.Left, -wInfo.rcWindow.Top);
@@ -570,7 +568,7 @@ namespace ElsaVia
 
 			if (canvasChanged)
 			{
-				WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+				WinAPI.WINDOWINFO wInfo;
 				WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 				Paint(wInfo);
 				Extensions.Send(WinAPI.Messages.WM_NCPAINT, ownerHandle, ((IntPtr)1), IntPtr.Zero);
@@ -579,9 +577,9 @@ namespace ElsaVia
 
 		void OnNcMouseMove(ref Message m)
 		{
-			Point ptScreen = new Point((int)(IntPtr)m.LParam << 16 >> 16, (int)(IntPtr)m.LParam >> 16);
+			Point ptScreen = new Point((int)m.LParam << 16 >> 16, (int)m.LParam >> 16);
 
-			WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+			WinAPI.WINDOWINFO wInfo;
 			WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 
 			ptScreen.Offset(-wInfo.rcWindow.Left, -wInfo.rcWindow.Top);
@@ -610,7 +608,7 @@ namespace ElsaVia
 
 			if (canvasChanged)
 			{
-				WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+				WinAPI.WINDOWINFO wInfo;
 				WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 				Paint(wInfo);
 				Extensions.Send(WinAPI.Messages.WM_NCPAINT, ownerHandle, ((IntPtr)1), IntPtr.Zero);
@@ -622,7 +620,7 @@ namespace ElsaVia
 			// The current mouse position is read here in place of lParam.
 			Point ptScreen = Control.MousePosition;
 
-			WinAPI.WINDOWINFO wInfo = new WinAPI.WINDOWINFO();
+			WinAPI.WINDOWINFO wInfo;
 			WinAPI.GetWindowInfo(ownerHandle, out wInfo);
 
 			ptScreen.Offset(-wInfo.rcWindow.Left, -wInfo.rcWindow.Top);
