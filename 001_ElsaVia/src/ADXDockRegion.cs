@@ -170,7 +170,7 @@ namespace ElsaVia
         /// The base region takes any resize. Subclasses limit the new size to above the form's
         /// minimum and below MaxSize.
         /// </summary>
-        internal virtual bool CheckConstaraints(Point delta, Size minSize)
+        internal virtual bool CheckConstraints(Point delta, Size minSize)
         {            
             return true;
         }
@@ -245,7 +245,7 @@ namespace ElsaVia
             return hitTest == WinAPI.HitTestValues.HTRIGHT;
         }
 
-        internal override bool CheckConstaraints(Point delta, Size minSize)
+        internal override bool CheckConstraints(Point delta, Size minSize)
         {
             int width = DockArea.Width + delta.X;
             // Both bounds are strict, so a resize that reaches exactly MaxSize or the minimum
@@ -266,9 +266,8 @@ namespace ElsaVia
         {
             if (this.forms.Count > 0)
             {
-                Rectangle dock = this.DockArea;
                 // The reserved left strip only grows. A wider value already in the area is kept.
-                if (dock.Width > area.Left)
+                if (this.DockArea.Width > area.Left)
                 {
                     area.Left = this.DockArea.Width;
                 }
@@ -323,7 +322,7 @@ namespace ElsaVia
                    hitTest == WinAPI.HitTestValues.HTBOTTOMRIGHT;
         }
 
-        internal override bool CheckConstaraints(Point delta, Size minSize)
+        internal override bool CheckConstraints(Point delta, Size minSize)
         {
             int height = DockArea.Height + delta.Y; 
             return height > minSize.Height && height < MaxSize;
@@ -342,9 +341,8 @@ namespace ElsaVia
         {
             if (this.forms.Count > 0)
             {
-                Rectangle dock = this.DockArea;
                 // The reserved top strip only grows. A taller value already in the area is kept.
-                if (dock.Height > area.Top)
+                if (this.DockArea.Height > area.Top)
                 {
                     area.Top = this.DockArea.Height;
                 }
@@ -387,10 +385,9 @@ namespace ElsaVia
         {            
             int width = (size.Width < this.MaxSize ? size.Width : this.MaxSize);
 
-            Rectangle rect = this.DockArea;            
             // The area stays anchored to the right edge. For example, with Right = 1920 and width
             // 400, it starts at X = 1520.
-            return new Rectangle(rect.Right - width,
+            return new Rectangle(DockArea.Right - width,
                                  DockArea.Top,
                                  width,
                                  DockArea.Height);
@@ -401,7 +398,7 @@ namespace ElsaVia
             return hitTest == WinAPI.HitTestValues.HTLEFT;
         }
 
-        internal override bool CheckConstaraints(Point delta, Size minSize)
+        internal override bool CheckConstraints(Point delta, Size minSize)
         {            
             // Moving the left border leftward gives a negative delta, which widens the region.
             int width = DockArea.Width - delta.X;
@@ -422,10 +419,9 @@ namespace ElsaVia
         {
             if (this.forms.Count > 0)
             {
-                Rectangle dock = this.DockArea;
                 // The right margin is stored as a width from the edge, not as a coordinate, and it
                 // only grows.
-                if (dock.Width > area.Right)
+                if (this.DockArea.Width > area.Right)
                 {
                     area.Right = this.DockArea.Width;
                 }
@@ -467,10 +463,8 @@ namespace ElsaVia
             // The height is capped at MaxSize, a third of the work area height.
             int height = (size.Height < this.MaxSize ? size.Height : this.MaxSize);
 
-            Rectangle rect;
-            rect = this.DockArea;            
             // The area stays anchored to the bottom edge, and its top is Bottom minus the height.
-            return new Rectangle(rect.Left,
+            return new Rectangle(DockArea.Left,
                                  DockArea.Bottom - height,
                                  DockArea.Width,
                                  height);
@@ -484,7 +478,7 @@ namespace ElsaVia
                    hitTest == WinAPI.HitTestValues.HTTOPRIGHT;
         }
 
-        internal override bool CheckConstaraints(Point delta, Size minSize)
+        internal override bool CheckConstraints(Point delta, Size minSize)
         {
             int height = DockArea.Height - delta.Y;
             return height > minSize.Height && height < MaxSize;
@@ -505,9 +499,8 @@ namespace ElsaVia
         {
             if (this.forms.Count > 0)
             {
-                Rectangle dock = this.DockArea;
                 // The bottom margin is stored as a height from the edge, and it only grows.
-                if (dock.Height > area.Bottom)
+                if (this.DockArea.Height > area.Bottom)
                 {
                     area.Bottom = this.DockArea.Height;
                 }

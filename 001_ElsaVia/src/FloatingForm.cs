@@ -376,11 +376,11 @@ namespace ElsaVia
                         {
                             if (IsDocked)
                             {
-                                WinAPI.HitTestValues nHitTest = WinAPI.HitTestValues.HTNOWHERE;
+                                WinAPI.HitTestValues hitTest = WinAPI.HitTestValues.HTNOWHERE;
 
                                 try
                                 {
-                                    nHitTest = (WinAPI.HitTestValues)(int)(IntPtr)msg.WParam;
+                                    hitTest = (WinAPI.HitTestValues)(int)msg.WParam;
                                 }
                                 catch
                                 {
@@ -393,13 +393,13 @@ namespace ElsaVia
 
                                 // A caption press arms drag-away; a press on a region edge starts
                                 // a docked resize.
-                                if (nHitTest == WinAPI.HitTestValues.HTCAPTION)
+                                if (hitTest == WinAPI.HitTestValues.HTCAPTION)
                                 {
                                     ptStartDrag = new Point((short)(xy & 0xFFFF), (short)((xy >> 16) & 0xFFFF));
                                 }
                                 else
                                 {
-                                    if (dockRegion != null && dockRegion.CheckHitTest(nHitTest))
+                                    if (dockRegion != null && dockRegion.CheckHitTest(hitTest))
                                     {
                                         ptStartResize = new Point((short)(xy & 0xFFFF), (short)((xy >> 16) & 0xFFFF));
                                         dockRegion.SetArea(this.Size);
@@ -436,10 +436,10 @@ namespace ElsaVia
                                         }
                                         else if (isMouseResize)
                                         {
-                                            Point innerPt = new Point(outerPt.X - ptStartResize.X, outerPt.Y - ptStartResize.Y);
-                                            if (dockRegion.CheckConstaraints(innerPt, this.MinimumSize))
+                                            Point delta = new Point(outerPt.X - ptStartResize.X, outerPt.Y - ptStartResize.Y);
+                                            if (dockRegion.CheckConstraints(delta, this.MinimumSize))
                                             {
-                                                dockRegion.UpdateLayout(innerPt);
+                                                dockRegion.UpdateLayout(delta);
                                                 // The reference point moves only on accepted steps,
                                                 // so a rejected step is added to the next one.
                                                 ptStartResize = outerPt;
@@ -662,8 +662,7 @@ namespace ElsaVia
 
                     if (isDocked && !isMouseResize)
                     {
-                        // SWP_NOMOVE
-                        wPos.flags |= 0x0002;
+                        wPos.flags |= SWP.NOMOVE;
                     }
 
                     if (isMovingFromDock)
@@ -671,7 +670,7 @@ namespace ElsaVia
                         // Keeps the cursor at the same relative spot across the width; e.g.
                         // grabbing 300 px into a 600 px dock with userRect width 200 puts it 100
                         // px into the window.
-                        double ptOffsetX = ((double)(ptStartDrag.X - dockRect.X) / (double)dockRect.Width) * userRect.Width;
+                        double ptOffsetX = ((double)(ptStartDrag.X - dockRect.X) / dockRect.Width) * userRect.Width;
                         wPos.x = Control.MousePosition.X - (int)Math.Round(ptOffsetX);
                         wPos.cx = userRect.Width;
                         wPos.cy = userRect.Height;
@@ -693,18 +692,18 @@ namespace ElsaVia
             {
                 if (this.IsDocked && dockRegion != null)
                 {
-                    WinAPI.HitTestValues nHitTest = WinAPI.HitTestValues.HTNOWHERE;
+                    WinAPI.HitTestValues hitTest = WinAPI.HitTestValues.HTNOWHERE;
 
                     try
                     {
-                        nHitTest = (WinAPI.HitTestValues)(int)(IntPtr)m.WParam;
+                        hitTest = (WinAPI.HitTestValues)(int)m.WParam;
                     }
                     catch
                     {
                          //Ignore 
                     }
 
-                    if (dockRegion.CheckHitTest(nHitTest))
+                    if (dockRegion.CheckHitTest(hitTest))
                     {
                         // Clears the hit-test so the default handler runs no system size loop;
                         // mouse capture drives the resize instead.

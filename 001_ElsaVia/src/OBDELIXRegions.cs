@@ -45,17 +45,17 @@ namespace ElsaVia
         /// </summary>
         public bool CheckRegionExists(IntPtr monitorHandle, FloatingDock dock)
         {
-            bool noregions = false;
+            bool exists = false;
             foreach (OBDELIXMonitorRegion monitor in this)
             {
                 if (monitor.CheckRegionExists(monitorHandle, dock))
                 {
-                    noregions = true;
+                    exists = true;
                     break;
                 }
             }
 
-            return noregions;
+            return exists;
         }
 
         public ADXDockRegion GetRegion(FloatingDock dock, IntPtr windowHandle)
@@ -184,8 +184,7 @@ namespace ElsaVia
         {
             ADXDockRegion region = null;
 
-            Rectangle area = this.FullArea;
-            if (area.Contains(pt))
+            if (this.FullArea.Contains(pt))
             {
                 foreach (ADXDockRegion reg in this)
                 {
