@@ -18,13 +18,13 @@ namespace ElsaVia
 		private const string xlDeskClass = "XLDESK";
 		private const string xlSheetClass = "EXCEL7";
 
-		private nint xlRangeDialog = IntPtr.Zero;   // Хэндл инпут бокса
+		private IntPtr xlRangeDialog = IntPtr.Zero; // Хэндл инпут бокса
 		private bool enabled = true;                            // Включен
 		private bool isHostActive = true;               // Тру если ексель окно было активно
 		private bool rangeDialogActive = false;         // Диалог выбора диапазона активен
-		private nint xlMain = IntPtr.Zero;                 // хэндл главного окна экселя
-		private nint xlMainStart = IntPtr.Zero;            // владелец окна мастера
-		private nint xlDesk = IntPtr.Zero;                 // хэндл окна на котором размещены окна листов экселя
+		private IntPtr xlMain = IntPtr.Zero;               // хэндл главного окна экселя
+		private IntPtr xlMainStart = IntPtr.Zero;          // владелец окна мастера
+		private IntPtr xlDesk = IntPtr.Zero;               // хэндл окна на котором размещены окна листов экселя
 		private string xlAddress = string.Empty;        // адрес выделенного в экселе диапазона
 		private API.CustomHookEx callWndProcHook;       // перехватчик callwindowprocs
 		private API.CustomHookEx getMessageHook;        // перехватчик windowmessages
@@ -34,7 +34,7 @@ namespace ElsaVia
 		private bool getTextFlag = false;               // костыль - не посылает очередную команду getText, если уже ждет ответа от предыдущей
 
 		// - специально для возврата аддресов ячеек.. 
-		private IntPtr wizardHandle = IntPtr.Zero;      // Input bok's handle
+		private IntPtr wizardHandle = IntPtr.Zero;      // the wizard form's handle
 		private Form wizard;
 		private bool isEditorActive = false;
 		private System.Windows.Forms.Cursor xlCursor;
@@ -42,7 +42,7 @@ namespace ElsaVia
 		private SelectionMode mode;
 
 		/// <summary>
-		/// Handle инпут бокса
+		/// Handle of the wizard form
 		/// </summary>
 		private IntPtr WizardHandle
 		{
@@ -155,7 +155,7 @@ namespace ElsaVia
 		#endregion Internal
 
 		#region Private
-		private IntPtr OnSubclassCallWndProc(IntPtr hwnd, uint uMsg, nint wParam, nint lParam, ref bool handled)
+		private IntPtr OnSubclassCallWndProc(IntPtr hwnd, uint uMsg, IntPtr wParam, IntPtr lParam, ref bool handled)
 		{
 			try
 			{
@@ -200,7 +200,7 @@ namespace ElsaVia
 			return IntPtr.Zero;
 		}
 
-		private int OnCallWndProcHook(int code, nint wParam, nint lParam, ref bool handled)
+		private int OnCallWndProcHook(int code, IntPtr wParam, IntPtr lParam, ref bool handled)
 		{
 			if (code == API.Integers.HC_ACTION && enabled)
 			{
@@ -214,7 +214,7 @@ namespace ElsaVia
 							// WM_SETCURSOR packs the triggering mouse message in the high word of
 							// lParam and the hit-test code in the low word.
 							int msg = wp.lParam.ToInt32() >> 16;                        // сообщение которое вызвало WM_SETCURSOR
-							int hitest = wp.lParam.ToInt32() & 0xFFFF;                  // участок в котором находится курсор в WM_SETCURSOR
+							int hitTest = wp.lParam.ToInt32() & 0xFFFF;                 // участок в котором находится курсор в WM_SETCURSOR
 							bool lButton = msg == API.Integers.WM_LBUTTONDOWN;          // левая клавиша нажата
 							bool mouseMove = msg == (int)API.WinAPI.Messages.WM_MOUSEMOVE;   // мышка перемещается
 							if (lButton || mouseMove)
@@ -222,7 +222,7 @@ namespace ElsaVia
 								// 0xFFFE is HTERROR as a 16-bit value: the click landed on a
 								// window disabled by our modal dialog, and only while the host app
 								// is active do we react.
-								if (hitest == 0xFFFE && isHostActive)      // HTERROR - курсор над заблокированным окном & активе хост окно
+								if (hitTest == 0xFFFE && isHostActive)      // HTERROR - курсор над заблокированным окном & активе хост окно
 								{
 									className = API.WinAPI.GetWindowClassName(wp.hWnd); //get class name
 									if (className == xlMainClass)                       // mouse in excel client
@@ -405,8 +405,8 @@ namespace ElsaVia
 									// The bottom 28 pixels of the sheet window are left out, so
 									// drags that start there never open the editor.
 									int cutoff = 28;
-									Rectangle R = Rectangle.FromLTRB(rc.Left, rc.Top, rc.Right, rc.Bottom - cutoff);
-									if (R.Contains(downPos))
+									Rectangle sheetArea = Rectangle.FromLTRB(rc.Left, rc.Top, rc.Right, rc.Bottom - cutoff);
+									if (sheetArea.Contains(downPos))
 									{
 										ShowEditor(true);
 									}
@@ -429,22 +429,22 @@ namespace ElsaVia
 					API.WinAPI.RECT rc;
 					Point p = Control.MousePosition;
 					// Posted as the WM_MOUSEACTIVATE lParam; the value is taken as it stands.
-					int nRes = 0x02020001;
-					Extensions.Post(API.WinAPI.Messages.WM_MOUSEACTIVATE, worksheet, xlMain, (IntPtr)nRes);
+					int lParam = 0x02020001;
+					Extensions.Post(API.WinAPI.Messages.WM_MOUSEACTIVATE, worksheet, xlMain, (IntPtr)lParam);
 					API.WinAPI.GetWindowRect(API.WinAPI.GetParent(worksheet), out rc);
 					// Client coordinates relative to the sheet's parent, low word X and high word
 					// Y, as WM_LBUTTONDOWN expects; e.g. cursor (300,200) with parent at (100,50)
 					// gives 200 | (150 << 16).
-					nRes = (p.X - rc.Left) | ((p.Y - rc.Top) << 16);
-					Extensions.Post(API.WinAPI.Messages.WM_LBUTTONDOWN, worksheet, (IntPtr)API.Integers.MK_LBUTTON, (IntPtr)nRes);
+					lParam = (p.X - rc.Left) | ((p.Y - rc.Top) << 16);
+					Extensions.Post(API.WinAPI.Messages.WM_LBUTTONDOWN, worksheet, (IntPtr)API.Integers.MK_LBUTTON, (IntPtr)lParam);
 				}
 
 			});
 
 			rangeDialogActive = true;
 			xlAddress = string.Empty;
-			// Index -8 is GWL_HWNDPARENT: the wizard's owner is kept when the dialog opens.
-			xlMainStart = API.WinAPI.GetWindowLongCheckUnicode(WizardHandle, -8);
+			// The wizard's owner is kept when the dialog opens.
+			xlMainStart = API.WinAPI.GetWindowLongCheckUnicode(WizardHandle, (int)GWLSections.GWL_HWNDPARENT);
 			if (ShowRangeDialog != null)
 			{
 				ShowRangeDialog();
