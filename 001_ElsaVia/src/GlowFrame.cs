@@ -50,9 +50,9 @@ namespace ElsaVia
         {
             if (async)
             {
-                // Posting command 6 to itself puts the update after the current message, and
+                // Posting ucDrawShadow to itself puts the update after the current message, and
                 // WndProc handles it.
-                ServiceMessages.msgUserCommand.PostMessage(Handle, (IntPtr)6, IntPtr.Zero);
+                ServiceMessages.msgUserCommand.PostMessage(Handle, (IntPtr)UserCommand.ucDrawShadow, IntPtr.Zero);
                 return;
             }
 
@@ -105,7 +105,7 @@ namespace ElsaVia
         {
             // Handles the private command posted by UpdatePos(true) and swallows it.
             if (m.Msg == ServiceMessages.msgUserCommand &&
-                m.WParam == (IntPtr)6)
+                m.WParam == (IntPtr)UserCommand.ucDrawShadow)
             {
                 UpdatePos(false);
                 return;

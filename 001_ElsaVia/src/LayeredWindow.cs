@@ -89,22 +89,22 @@ namespace ElsaVia
             if (wPos.cx != Width || wPos.cy != Height)
             {
                 IntPtr hScreenDC = WinAPI.GetDC(WinAPI.GetDesktopWindow());
-                IntPtr hmemdc = WinAPI.CreateCompatibleDC(hScreenDC);
+                IntPtr hMemDC = WinAPI.CreateCompatibleDC(hScreenDC);
 
                 IntPtr hBitmap = WinAPI.CreateCompatibleBitmap(hScreenDC, wPos.cx, wPos.cy);
-                IntPtr hOld = WinAPI.SelectObject(hmemdc, hBitmap);
+                IntPtr hOld = WinAPI.SelectObject(hMemDC, hBitmap);
 
-                Graphics canvas = Graphics.FromHdc(hmemdc);
+                Graphics canvas = Graphics.FromHdc(hMemDC);
                 Draw(canvas, new Rectangle(0, 0, wPos.cx, wPos.cy));
 
-                Point ptSize = new Point(wPos.x, wPos.y);
-                Size sizeBitMap = new Size(wPos.cx, wPos.cy);
-                Point ptZero = new Point(0, 0);
-                WinAPI.BLENDFUNCTION blend = new WinAPI.BLENDFUNCTION(0, (byte)0, Alpha, (byte)1);
+                Point ptDst = new Point(wPos.x, wPos.y);
+                Size size = new Size(wPos.cx, wPos.cy);
+                Point ptSrc = new Point(0, 0);
+                WinAPI.BLENDFUNCTION blend = new WinAPI.BLENDFUNCTION(0, 0, Alpha, 1);
 
                 // Passing a zero destination DC lets the system use the screen DC.
                 WinAPI.UpdateLayeredWindow(Handle, IntPtr.Zero,
-                            ref ptSize, ref sizeBitMap, hmemdc, ref ptZero,
+                            ref ptDst, ref size, hMemDC, ref ptSrc,
                             0,
                             ref blend, (uint)WinAPI.UpdateLayeredWindowFlags.ULW_ALPHA);
 
@@ -113,9 +113,9 @@ namespace ElsaVia
                     (int)(WinAPI.SWP.SHOWWINDOW | WinAPI.SWP.NOACTIVATE |
                     WinAPI.SWP.NOREDRAW | WinAPI.SWP.NOSIZE));
 
-                WinAPI.SelectObject(hmemdc, hOld);
+                WinAPI.SelectObject(hMemDC, hOld);
                 WinAPI.DeleteObject(hBitmap);
-                WinAPI.DeleteDC(hmemdc);
+                WinAPI.DeleteDC(hMemDC);
                 WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hScreenDC);
             }
             else
@@ -129,21 +129,21 @@ namespace ElsaVia
         private void UpdateLayer(WinAPI.WINDOWPOS wPos, IntPtr bitmap)
         {
             IntPtr hScreenDC = WinAPI.GetDC(WinAPI.GetDesktopWindow());
-            IntPtr hmemdc = WinAPI.CreateCompatibleDC(hScreenDC);
+            IntPtr hMemDC = WinAPI.CreateCompatibleDC(hScreenDC);
             // Saves current Dc state
-            IntPtr hSaveState = WinAPI.SelectObject(hmemdc, bitmap); // SelectObject returns the previous object selected in dc
+            IntPtr hOld = WinAPI.SelectObject(hMemDC, bitmap); // SelectObject returns the previous object selected in dc
 
-            Point ptSize = new Point(wPos.x, wPos.y);
-            Size sizeBitMap = new Size(wPos.cx, wPos.cy);
-            Point ptZero = new Point(0, 0);
-            WinAPI.BLENDFUNCTION blend = new WinAPI.BLENDFUNCTION(0, (byte)0, Alpha, (byte)1);
+            Point ptDst = new Point(wPos.x, wPos.y);
+            Size size = new Size(wPos.cx, wPos.cy);
+            Point ptSrc = new Point(0, 0);
+            WinAPI.BLENDFUNCTION blend = new WinAPI.BLENDFUNCTION(0, 0, Alpha, 1);
 
-            WinAPI.UpdateLayeredWindow(Handle, hScreenDC, ref ptSize, ref sizeBitMap, hmemdc, ref ptZero, 0, ref blend, (uint)WinAPI.UpdateLayeredWindowFlags.ULW_ALPHA);
+            WinAPI.UpdateLayeredWindow(Handle, hScreenDC, ref ptDst, ref size, hMemDC, ref ptSrc, 0, ref blend, (uint)WinAPI.UpdateLayeredWindowFlags.ULW_ALPHA);
 
             // Restore the previous state
-            WinAPI.SelectObject(hmemdc, hSaveState);
+            WinAPI.SelectObject(hMemDC, hOld);
             // Free. 
-            WinAPI.DeleteDC(hmemdc);
+            WinAPI.DeleteDC(hMemDC);
             WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hScreenDC);
         }
 

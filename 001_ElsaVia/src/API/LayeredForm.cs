@@ -72,11 +72,11 @@ namespace ElsaVia.API
                 this.Draw(g, new Rectangle(0, 0, wPos.cx, wPos.cy));
                 // Fully transparent background colour so unpainted pixels stay invisible after
                 // per-pixel alpha blending.
-                IntPtr hBitmap32 = b.GetHbitmap(Color.FromArgb(0, 0, 0, 0));
-                this.UpdateLayer(wPos, hBitmap32);
+                IntPtr hBitmap = b.GetHbitmap(Color.FromArgb(0, 0, 0, 0));
+                this.UpdateLayer(wPos, hBitmap);
                 // GetHbitmap hands back a GDI bitmap that the caller owns, so it is deleted once
                 // the layer has been updated.
-                WinAPI.DeleteObject(hBitmap32);
+                WinAPI.DeleteObject(hBitmap);
                 g.Dispose();
                 b.Dispose();
             }
@@ -91,22 +91,22 @@ namespace ElsaVia.API
 
         private void UpdateLayer(WinAPI.WINDOWPOS wPos, IntPtr bitmap)
         {
-            IntPtr hdcTmp = WinAPI.GetDC(WinAPI.GetDesktopWindow());
-            IntPtr hDC = WinAPI.CreateCompatibleDC(hdcTmp);
-            IntPtr hOld = WinAPI.SelectObject(hDC, bitmap);
+            IntPtr hScreenDC = WinAPI.GetDC(WinAPI.GetDesktopWindow());
+            IntPtr hMemDC = WinAPI.CreateCompatibleDC(hScreenDC);
+            IntPtr hOld = WinAPI.SelectObject(hMemDC, bitmap);
             Point ptDst = new Point(wPos.x, wPos.y);
             Size size = new Size(wPos.cx, wPos.cy);
-            Point pSrc = new Point(0, 0);
+            Point ptSrc = new Point(0, 0);
             // AC_SRC_OVER with AC_SRC_ALPHA: the global Alpha is combined with each pixel's own
             // alpha.
             WinAPI.BLENDFUNCTION blend = new WinAPI.BLENDFUNCTION(0x00, 0x00, this.Alpha, 0x01);
-            // The final 2 is ULW_ALPHA, which makes the blend function apply.
-            WinAPI.UpdateLayeredWindow(this.ThisHandle, hdcTmp, ref ptDst, ref size, hDC, ref pSrc, 0, ref blend, 2);
+            // ULW_ALPHA makes the blend function apply.
+            WinAPI.UpdateLayeredWindow(this.ThisHandle, hScreenDC, ref ptDst, ref size, hMemDC, ref ptSrc, 0, ref blend, (uint)WinAPI.UpdateLayeredWindowFlags.ULW_ALPHA);
             // The original bitmap is selected back before cleanup so the memory DC does not still
             // hold the caller's bitmap.
-            WinAPI.SelectObject(hDC, hOld);
-            WinAPI.DeleteDC(hDC);
-            WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hdcTmp);
+            WinAPI.SelectObject(hMemDC, hOld);
+            WinAPI.DeleteDC(hMemDC);
+            WinAPI.ReleaseDC(WinAPI.GetDesktopWindow(), hScreenDC);
         }
     }
     
