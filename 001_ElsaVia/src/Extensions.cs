@@ -49,44 +49,44 @@ using System.Reflection;
         /// <summary>
         /// Converts edges to a width and height. For example, Left 10, Right 110 gives Width 100.
         /// </summary>
-        internal static Rectangle ToRectangle(this WinAPI.RECT R)
+        internal static Rectangle ToRectangle(this WinAPI.RECT rect)
         {
-            return new Rectangle(R.Left, R.Top, R.Right - R.Left, R.Bottom - R.Top);
+            return new Rectangle(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top);
         }
-        internal static Size Size(this WinAPI.RECT R)
+        internal static Size Size(this WinAPI.RECT rect)
         {
-            return new Size(R.Right - R.Left, R.Bottom - R.Top);
+            return new Size(rect.Right - rect.Left, rect.Bottom - rect.Top);
         }
-        internal static int Width(this WinAPI.RECT R)
+        internal static int Width(this WinAPI.RECT rect)
         {
             // Left 10, Right 110 gives 100. The result is negative when the edges are reversed.
-            return R.Right - R.Left;
+            return rect.Right - rect.Left;
         }
-        internal static int Height(this WinAPI.RECT R)
+        internal static int Height(this WinAPI.RECT rect)
         {
-            return R.Bottom - R.Top;
+            return rect.Bottom - rect.Top;
         }
-        internal static WinAPI.RECT ToRECT(this Rectangle R)
+        internal static WinAPI.RECT ToRECT(this Rectangle rect)
         {
             return new WinAPI.RECT()
             {
-                Left = R.Left,
-                Top = R.Top,
-                Right = R.Right,
-                Bottom = R.Bottom
+                Left = rect.Left,
+                Top = rect.Top,
+                Right = rect.Right,
+                Bottom = rect.Bottom
             };
         }
         /// <summary>
         /// Only position and size are set. hwnd, the insert-after handle and the flags stay zero.
         /// </summary>
-        internal static WinAPI.WINDOWPOS ToWINDOWPOS(this Rectangle R)
+        internal static WinAPI.WINDOWPOS ToWINDOWPOS(this Rectangle rect)
         {
             return new WinAPI.WINDOWPOS()
             {
-                x = R.X,
-                y = R.Y,
-                cx = R.Width,
-                cy = R.Height
+                x = rect.X,
+                y = rect.Y,
+                cx = rect.Width,
+                cy = rect.Height
             };
         }
         internal static Message ToMessage(this WinAPI.MSG msg)

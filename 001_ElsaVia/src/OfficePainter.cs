@@ -140,7 +140,6 @@ namespace ElsaVia
 
             if (hostVersion == OfficeHostVersion.v2013)
             {
-                Color bkgColor = GetSkinColor(SkinColor.clBackground);
                 Color bdColor = GetSkinColor(SkinColor.clBorderOuter);
                 Pen pen = new Pen(bdColor);
                 dc.DrawRectangle(pen, outerRect);
@@ -148,7 +147,6 @@ namespace ElsaVia
                 return;
             }
 
-            Color backColor = GetSkinColor(SkinColor.clBackground);
             Color borderOuterColor = GetSkinColor(SkinColor.clBorderOuter);
             Color borderInnerColor = GetSkinColor(SkinColor.clBorderInner);
             Pen pen1 = new Pen(borderOuterColor);

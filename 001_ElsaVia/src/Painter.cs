@@ -96,16 +96,16 @@ namespace ElsaVia{
         /// Edges 0 and 3 are the outer bounds widened by offset, edges 1 and 2 the inner corners;
         /// together they cut a rectangle into a 3x3 grid.
         /// </summary>
-        private void InitEdges(ref Point [] edges, Rectangle R, Rectangle indent, int offset)
+        private void InitEdges(ref Point [] edges, Rectangle rect, Rectangle indent, int offset)
         {
-			edges[0].X = R.Left - offset;
-			edges[0].Y = R.Top - offset;
-			edges[1].X = R.Left + indent.Left;
-			edges[1].Y = R.Top + indent.Top;
-			edges[2].X = R.Right - indent.Right;
-			edges[2].Y = R.Bottom - indent.Bottom;
-			edges[3].X = R.Right + offset + 1;
-			edges[3].Y = R.Bottom + offset + 1;
+			edges[0].X = rect.Left - offset;
+			edges[0].Y = rect.Top - offset;
+			edges[1].X = rect.Left + indent.Left;
+			edges[1].Y = rect.Top + indent.Top;
+			edges[2].X = rect.Right - indent.Right;
+			edges[2].Y = rect.Bottom - indent.Bottom;
+			edges[3].X = rect.Right + offset + 1;
+			edges[3].Y = rect.Bottom + offset + 1;
         }
 
         protected void SetRect(ref Rectangle rect, int left, int top, int right, int bottom)
@@ -128,8 +128,8 @@ namespace ElsaVia{
 			// скопируем - т.к. к координатам будет добал offset - чтоб тень была на единицу больше по расмеру нашего окна 
 			// (the shadow must be bigger with one-more-pixel for window size - cause we draw CS_DROPSHADOW on the form,
 			// but it's not drawing when there are alpha channel - and we are draw the shadow manually
-			Rectangle data = new Rectangle(rect.X, rect.Y, rect.Width -1, rect.Height -1 );
-			DrawImageByParts(dc, data, GetSkinRect(kind, ref indent, ButtonState.isUp), indent, null);
+			Rectangle target = new Rectangle(rect.X, rect.Y, rect.Width -1, rect.Height -1 );
+			DrawImageByParts(dc, target, GetSkinRect(kind, ref indent, ButtonState.isUp), indent, null);
 		}
 
         internal void DrawGlowSide(Graphics dc, Rectangle rect, GlowSide side)
