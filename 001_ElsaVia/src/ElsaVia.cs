@@ -44,7 +44,7 @@ namespace ElsaVia
     };
 
     /// <summary>
-    /// Officer theme for host form
+    /// Office theme for host form
     /// </summary>
     public enum OfficeTheme
     {

@@ -38,7 +38,7 @@ namespace ElsaVia.API
 			this.CallbackDelegate = new WinAPI.HookProc(CallbackFunction);
 			// Hooks the thread that owns the given window. With a zero module handle, this covers
 			// a thread of the current process.
-			this.HookHandle = WinAPI.SetWindowsHookEx(4, CallbackDelegate, IntPtr.Zero, threadID);
+			this.HookHandle = WinAPI.SetWindowsHookEx(Integers.WH_CALLWNDPROC, CallbackDelegate, IntPtr.Zero, threadID);
 		}
 
 		/// <summary>

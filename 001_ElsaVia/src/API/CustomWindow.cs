@@ -23,13 +23,13 @@ namespace ElsaVia.API
 			// messages.
 			callBack = new WinAPI.WndProc(CustomWndProc);
 
-			WinAPI.WNDCLASS Classe = new WinAPI.WNDCLASS();
+			WinAPI.WNDCLASS windowClass = new WinAPI.WNDCLASS();
 
 			// Set up and register the window class.
-			Classe.lpszClassName = class_name;
-			Classe.lpfnWndProc = callBack;
+			windowClass.lpszClassName = class_name;
+			windowClass.lpfnWndProc = callBack;
 
-			UInt16 hClass = WinAPI.RegisterClassW(ref Classe);
+			UInt16 hClass = WinAPI.RegisterClassW(ref windowClass);
 
 			// The error is read at once, before any other call can change the thread's last error.
 			Int32 Error = Marshal.GetLastWin32Error();
